@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections;
+
+public class RePool : MonoBehaviour {
+
+	void OnEnable()
+	{
+		// Deactivates the object five seconds after each enable, returning it for reuse.
+		StartCoroutine (RePoolObject ());
+	}
+
+
+
+	void OnDisable()
+	{
+		StopCoroutine (RePoolObject ());
+	}
+
+	IEnumerator RePoolObject()
+	{
+
+        yield return new WaitForSeconds(5);
+			
+		this.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class StartBlock : MonoBehaviour {
+
+    public static StartBlock    inst;
+    public delegate void        SimpleEvent();
+    public event SimpleEvent    IntroFinished;
+    
+    [SerializeField]        
+    private Animation           animation;    
+
+    public delegate void        CameraMovement(Vector3 pos, Quaternion r);
+    public event CameraMovement IntroCameraMove;
+
+    public Transform introMainTransform;
+
+    void    Awake()
+    {
+        inst = this;
+        enabled = false;
+    }
+
+    /// <summary>
+    /// Puts the game camera on the intro pose before the first frame.
+    /// </summary>
+    void Start()
+    {
+        GameCamera.inst.transform.position = introMainTransform.transform.position;
+        GameCamera.inst.transform.rotation = introMainTransform.transform.rotation;
+    }
+
+    public void StartGame()
+    {
+        GetComponent<Animation>().Play("introAnim");
+        PlayerIntro.Instance.Begin ();
+    }
+
+    public Transform GetCameraTransform()
+    {
+        return introMainTransform;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TutoralArrow : MonoBehaviour {
+
+    public Renderer     MultiplerRend;
+    public TextMesh     Multipler;
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Tweeker : MonoBehaviour
+{
+    void Activate()
+    {
+        GameDifficulty a = GetComponent<GameDifficulty>();
+        a.AccessableGameplayMode = true;
+    }
+
+    void Update()
+    {
+        // More than three touches while measured acceleration stays below 6 switches on the
+        // accessible gameplay mode once, then this component stops checking.
+        if (Input.touchCount > 3)
+        {
+            if (Input.acceleration.magnitude < 6)
+            {
+                Activate();
+                enabled = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+
+public class CurveAnimationPosition : CurveAnimationTransform
+{
+	public KeyframesVector3 keyframes;
+
+	public CurveAnimationPosition()
+	{
+		keyframes = new KeyframesVector3(Vector3.zero);
+	}
+
+	public override void CreateAnimationCurve()
+	{
+		Keyframe[] keyframes = new Keyframe[0];
+		Keyframe[] keyframes2 = new Keyframe[0];
+		Keyframe[] keyframes3 = new Keyframe[0];
+		KeyframeVector3[] array = new KeyframeVector3[this.keyframes.GetTotalKeyframes() + 1];
+		KeyframeVector3[] allKeyframes = this.keyframes.GetAllKeyframes();
+		// For a closed path, where the first and last values match, an extra key is prepended so
+		// the curve tangents at the seam match.
+		if (this.keyframes.GetTotalKeyframes() > 1 && this.keyframes.GetFirstValue() == this.keyframes.GetLastValue())
+		{
+			for (int i = 0; i < allKeyframes.Length; i++)
+			{
+				array[i + 1] = allKeyframes[i];
+			}
+			// The extra key sits one final interval before zero with the second-to-last value. For
+			// example, with keys at 0, 1 and 3 it is at time -2.
+			float keyframeTime = 0f - this.keyframes.GetKeyframeTimeDifference(this.keyframes.GetTotalKeyframes() - 2, this.keyframes.GetTotalKeyframes() - 1);
+			Vector3 keyframeValue = this.keyframes.GetKeyframeValue(this.keyframes.GetTotalKeyframes() - 2);
+			array[0] = new KeyframeVector3(keyframeValue, keyframeTime);
+			// Temporarily swaps in the extended set so GetKeyframes reads it.
+			this.keyframes = new KeyframesVector3(array);
+		}
+		keyframes = this.keyframes.GetKeyframes(0);
+		keyframes2 = this.keyframes.GetKeyframes(1);
+		keyframes3 = this.keyframes.GetKeyframes(2);
+		// Restores the original keyframes so the prepended key never persists or reaches the
+		// inspector.
+		this.keyframes = new KeyframesVector3(allKeyframes);
+		curveAnimations.CreatePositionCurves(keyframes, keyframes2, keyframes3, keyframeSmoothing);
+	}
+
+	protected override void UpdateTransform()
+	{
+		if (applyToLocal)
+		{
+			base.transform.localPosition = curveAnimations.GetPosition(animationTimer);
+		}
+		else
+		{
+			base.transform.position = curveAnimations.GetPosition(animationTimer);
+		}
+	}
+
+	public void RecordCurrentPosition(int keyframeToUpdate)
+	{
+		// Always stores the world position, even when applyToLocal is set.
+		keyframes.SetKeyframe(keyframeToUpdate, base.transform.position, 0f);
+	}
+
+	public void SnapPositionToKeyframe(int keyframeToUpdate)
+	{
+		if (applyToLocal)
+		{
+			base.transform.localPosition = keyframes.GetKeyframeValue(keyframeToUpdate);
+		}
+		else
+		{
+			base.transform.position = keyframes.GetKeyframeValue(keyframeToUpdate);
+		}
+	}
+
+	protected override void SnapToFirstKeyframe()
+	{
+		SnapPositionToKeyframe(0);
+	}
+
+	protected override void SnapToLastKeyframe()
+	{
+		SnapPositionToKeyframe(GetTotalKeyframes() - 1);
+	}
+
+	public int GetTotalKeyframes()
+	{
+		return keyframes.GetTotalKeyframes();
+	}
+
+	public override float GetAnimationLength()
+	{
+		return keyframes.GetLastTime();
+	}
+
+	public override void LerpAnimationTimer(float lerpValue)
+	{
+		// lerpValue 0..1 maps across the keyframe time range, for example 0.5 over 0..4 gives 2.
+		animationTimer = Mathf.Lerp(keyframes.GetFirstTime(), keyframes.GetLastTime(), lerpValue);
+		UpdateTransform();
+	}
+}
