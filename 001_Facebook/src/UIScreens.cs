@@ -86,15 +86,15 @@ public class UIScreens : MonoBehaviour {
 
   private void OnGetFriends(JsonData friendData)
   {
-    // Arrays are sized from inst_array before the null and IsArray checks below.
-    urls = new string[friendData.inst_array.Count];
+    // Arrays are sized from Count before the null and IsArray checks below.
+    urls = new string[friendData.Count];
     // Filled with nulls up front so downloads finishing in any order can write by index.
-    images = new List<Texture>(new Texture[friendData.inst_array.Count]);
+    images = new List<Texture>(new Texture[friendData.Count]);
     imagesLoaded = 0;
-    facebookFriends = new FacebookFriend[friendData.inst_array.Count];
+    facebookFriends = new FacebookFriend[friendData.Count];
     if (friendData != null && friendData.IsArray && friendData.Count > 0)
     {
-      for (var i = 0; i < friendData.inst_array.Count; i++)
+      for (var i = 0; i < friendData.Count; i++)
       {
         Debug.Log(friendData[i]["avatarURL"]);
         facebookFriends[i] = new FacebookFriend(friendData[i]["user"]["id"].ToString(),
@@ -128,8 +128,8 @@ public class UIScreens : MonoBehaviour {
       facebookFriends[i].SetPic((Texture2D)images[i]);
     }
 
-    uiLeaderboard.PopulateLeaderboard();
     friendManager.AddFriends(facebookFriends.ToList());
+    uiLeaderboard.PopulateLeaderboard();
   }
 
 	// Update is called once per frame

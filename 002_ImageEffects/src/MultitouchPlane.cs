@@ -13,6 +13,7 @@ public enum ScrollerState
 	afterTouchThenEnd,
 	lerpingToTargetPos,
 	lerpToTargetThenEnd,
+	disabled,
 }
 
 public enum ScrollDirection

@@ -1,0 +1,12 @@
+/// <summary>
+/// Direction of a CurveAnimationTransform. Only forward and backward move its timer; idle is the
+/// stopped state that StopAnimation and the snaps set, and a component never animated is idle.
+/// </summary>
+public enum CurveDirection
+{
+	idle,
+	forward,
+	backward,
+	frozen,
+	up
+}

@@ -1,0 +1,6 @@
+public enum HorizontalAlignment {
+	none,
+	left,
+	right,
+	center
+}
