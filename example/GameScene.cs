@@ -113,7 +113,12 @@ public static class GameScene
         s.Tutorial = managers.AddComponent<TutorialManager>();
         ObsticalDetector detector = managers.AddComponent<ObsticalDetector>();
         s.Currency = managers.AddComponent<CurrencySystem>();
-        managers.AddComponent<AchievementsControl>();
+        AchievementsControl achievements = managers.AddComponent<AchievementsControl>();
+        achievements.achievementSets = new[]
+        {
+            Achievements("Distance", 100, 500, 1000),
+            Achievements("Dodges", 5, 20, 50)
+        };
         MainMenuControl menuControl = managers.AddComponent<MainMenuControl>();
         SkyboxManager sky = managers.AddComponent<SkyboxManager>();
         Set(sky, "skyBox_FireMat", Mat("Sky Fire"));
@@ -132,6 +137,10 @@ public static class GameScene
         GameObject trackObj = Obj("Track");
         s.Track = trackObj.AddComponent<TrackManagement>();
         s.Track.TrackBlockInstanceCount = 4;
+        // Unity's serializer never leaves a serialized curve field null.
+        s.Track.XCurve = new AnimationCurve();
+        s.Track.YCurve = new AnimationCurve();
+        s.Track.ZCurve = new AnimationCurve();
         BuildBlocks(s.Track);
 
         BuildHud(s, managers);
@@ -241,6 +250,17 @@ public static class GameScene
         GameObject fade = Rect("Fader", hud.transform, new Vector2(400, 240), new Vector2(800, 480)).gameObject;
         fade.AddComponent<Image>();
         s.GameOver.FaderScreenScript = fade.AddComponent<CustomFader>();
+    }
+
+    // One achievement set (type 0 distance, type 1 dodges in a row): a level per target.
+    static AchievementSet Achievements(string title, params int[] targets)
+    {
+        AchievementSet set = new AchievementSet { title = title, levels = new AchievementSet.Level[targets.Length] };
+        for (int i = 0; i < targets.Length; i++)
+        {
+            set.levels[i] = new AchievementSet.Level { title = title + " " + (i + 1), description = "Reach " + targets[i], target = targets[i] };
+        }
+        return set;
     }
 
     // Persistent objects (Resources/GlobalObjects): the sound effects and the real-time clock.

@@ -59,7 +59,7 @@ public static class MenuScene
 
         GameObject nav = Obj("MenuNavigation");
         s.Navigation = nav.AddComponent<MenuNavigation>();
-        s.Navigation.hideBackButtonOnFirstMenu = true;
+        s.Navigation.hideBackButtonOnFirstMenu = false;
         s.Navigation.displayAtStart = true;
 
         s.Main = Menu<ExampleLinkedMenu>(s, "Main Menu", new[] { "Campaign", "Options" }, 4);
@@ -117,10 +117,9 @@ public static class MenuScene
         scroller.anchor = Obj("Anchor", scrollObj.transform).transform;
         scroller.scrollDirection = ScrollDirection.horizontal;
         scroller.nodes = new Transform[buttonNames.Length];
-        float left = buttonNames.Length == 2 ? -spacing / 2 : 0;
         for (int i = 0; i < buttonNames.Length; i++)
         {
-            GameObject node = Obj(buttonNames[i], scroller.anchor, new Vector3(left + i * spacing, 0, 0));
+            GameObject node = Obj(buttonNames[i], scroller.anchor, new Vector3(i * spacing, 0, 0));
             Button(s, node, buttonNames[i]);
             scroller.nodes[i] = node.transform;
         }

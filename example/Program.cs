@@ -157,7 +157,7 @@ public static class Program
         {
             foreach (Button button in game.Buttons)
             {
-                if (button != null && button.gameObject.activeInHierarchy && ScreenRect(button).Contains(p))
+                if (button != null && button.gameObject.activeInHierarchy && Inside(ScreenRect(button), p))
                 {
                     Click(button);
                 }
@@ -199,6 +199,11 @@ public static class Program
             }
         }
         return new Rect(centre.x - rect.sizeDelta.x / 2, centre.y - rect.sizeDelta.y / 2, rect.sizeDelta.x, rect.sizeDelta.y);
+    }
+
+    static bool Inside(Rect r, Vector2 p)
+    {
+        return p.x >= r.x && p.x < r.x + r.width && p.y >= r.y && p.y < r.y + r.height;
     }
 
     static string Centre(Button button)

@@ -44,7 +44,7 @@ public class GlobalSounds : MonoBehaviour
 
 		AudioClip clip = FindClip (name);
 		if (clip == null) {
-			Debug.LogWarning ("GlobalSounds: no sound named " + name);
+			Debug.LogWarning ("GlobalSounds: no clip for sound " + name);
 			return;
 		}
 

@@ -2,21 +2,16 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Opens the menu the game starts on and restarts the level. The state asked for at a restart is
-/// kept in a static, so the reloaded level opens in it.
+/// Opens the menu the game starts on, restarts the level and shows the end-game menu.
 /// </summary>
 public class MainMenuControl : MonoBehaviour
 {
     public enum MenuStartState
     {
-        menu,
-        game
+        menu
     }
 
     public static MainMenuControl inst;
-
-    // Survives the level reload; a fresh start opens on the menu.
-    public static MenuStartState startState = MenuStartState.menu;
 
     public GameObject   MainMenu;
     public GameObject   DemonStoneEndGameMenu;
@@ -34,27 +29,14 @@ public class MainMenuControl : MonoBehaviour
             DemonStoneEndGameMenu.SetActive(false);
         }
 
-        if (startState == MenuStartState.menu)
+        if (MainMenu != null)
         {
-            if (MainMenu != null)
-            {
-                MainMenu.SetActive(true);
-            }
-        }
-        else
-        {
-            // Straight back into a run, as the menu's play button would.
-            if (MainMenu != null)
-            {
-                MainMenu.SetActive(false);
-            }
-            GameControl.inst.StartGame();
+            MainMenu.SetActive(true);
         }
     }
 
     public void DelayRestartLevel(MenuStartState state)
     {
-        startState = state;
         StartCoroutine(RestartLevel());
     }
 

@@ -131,7 +131,7 @@ public class GUIPopup : MenuBase
 	
 	public bool GetIsMoving()	//get if the popup is moving
 	{
-		if(curveAnimationTransform.GetCurveDirection() == CurveDirection.idle)	//if the curvedirection is frozen / not moving
+		if(curveAnimationTransform.GetCurveDirection() == CurveDirection.idle)	//if the curvedirection is idle / not moving
 		{
 			return false;															//then it is not moving
 		}

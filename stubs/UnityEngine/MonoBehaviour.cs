@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): MonoBehaviour, the base of scripts (coroutines, Invoke). Nothing is drawn or heard.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -95,8 +96,7 @@ namespace UnityEngine
     // The engine messages a script type declares, looked up once per type.
     internal sealed class MessageTable
     {
-        private static readonly System.Collections.Generic.Dictionary<Type, MessageTable> s_Tables =
-            new System.Collections.Generic.Dictionary<Type, MessageTable>();
+        private static readonly Dictionary<Type, MessageTable> s_Tables = new Dictionary<Type, MessageTable>();
 
         internal MethodInfo Awake;
         internal MethodInfo OnEnable;
