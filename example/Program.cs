@@ -81,6 +81,13 @@ public static class Program
             }
             PrintState();
         }
+        try
+        {
+            Directory.Delete(EngineHost.PersistentDataPath, true);
+        }
+        catch (IOException)
+        {
+        }
         return 0;
     }
 
@@ -264,7 +271,7 @@ public static class Program
         {
             if (MenuSceneRefs.Shown(menu))
             {
-                shown += (shown == "" ? "" : ",") + menu.name;
+                shown += (shown == "" ? "" : ",") + menu.name.Replace(" ", "");
                 foreach (Transform node in menu.scroller.nodes)
                 {
                     Vector3 p = menus.Camera.WorldToScreenPoint(node.position);
@@ -273,7 +280,7 @@ public static class Program
             }
             else if (MenuSceneRefs.Moving(menu))
             {
-                moving += (moving == "" ? "" : ",") + menu.name;
+                moving += (moving == "" ? "" : ",") + menu.name.Replace(" ", "");
             }
         }
         CurveAnimationTransform back = menus.BackButton.curveAnimationPosition;

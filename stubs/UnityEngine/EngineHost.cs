@@ -510,15 +510,7 @@ namespace UnityEngine
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (!(mb is null))
                     {
-                        Coroutines.StopAll(mb);
-                        if (mb.enableCalled)
-                        {
-                            mb.enableCalled = false;
-                            if (mb.table.OnDisable != null)
-                            {
-                                Call(mb, mb.table.OnDisable, null);
-                            }
-                        }
+                        StopAndDisable(mb);
                     }
                 }
             }
@@ -560,15 +552,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (!(mb is null))
             {
-                Coroutines.StopAll(mb);
-                if (mb.enableCalled)
-                {
-                    mb.enableCalled = false;
-                    if (mb.table.OnDisable != null)
-                    {
-                        Call(mb, mb.table.OnDisable, null);
-                    }
-                }
+                StopAndDisable(mb);
                 if (mb.awoken && mb.table.OnDestroy != null)
                 {
                     Call(mb, mb.table.OnDestroy, null);
@@ -577,6 +561,20 @@ namespace UnityEngine
             }
             c.destroyed = true;
             c.gameObjectRef.components.Remove(c);
+        }
+
+        // Stops the script's coroutines and sends OnDisable when it had OnEnable.
+        private static void StopAndDisable(MonoBehaviour mb)
+        {
+            Coroutines.StopAll(mb);
+            if (mb.enableCalled)
+            {
+                mb.enableCalled = false;
+                if (mb.table.OnDisable != null)
+                {
+                    Call(mb, mb.table.OnDisable, null);
+                }
+            }
         }
 
         private static void CollectTree(Transform t, List<GameObject> list)

@@ -144,6 +144,7 @@ namespace UnityEngine
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            Cloner.FillSerializedDefaults(c, 0);
             Attach(c);
             EngineHost.ComponentAdded(this, c);
             return c;

@@ -292,6 +292,37 @@ namespace UnityEngine
             return instance;
         }
 
+        // As Unity's serializer does for a new script: a null serialized string becomes "", an array or List
+        // an empty one, and a serializable class a new instance (filled the same way).
+        internal static void FillSerializedDefaults(object target, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(t))
+                {
+                    continue;
+                }
+                if (t == typeof(string))
+                {
+                    f.SetValue(target, "");
+                }
+                else if (t.IsArray)
+                {
+                    f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                }
+                else if (t.IsClass && depth < 7 && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                {
+                    object value = Activator.CreateInstance(t, true);
+                    if (!(value is IList))
+                    {
+                        FillSerializedDefaults(value, depth + 1);
+                    }
+                    f.SetValue(target, value);
+                }
+            }
+        }
+
         // Unity's rule: public or [SerializeField], not static/const/readonly/[NonSerialized], of a serializable type.
         // Components stop at the engine's own base classes, whose state is copied apart.
         private static FieldInfo[] SerializedFields(Type type)
