@@ -111,6 +111,7 @@ public class GameStatistics : MonoBehaviour
 
         bestDistance = 0;
         currentDistance = 0;
+        totalDistance = 0;
         totalPlays = 0;
         Avoids = 0;
         Crashes = 0;

@@ -32,14 +32,14 @@ public class HudManager : MonoBehaviour {
     }
 
     void Start() {
-        // Shield is never added or set up here, so its reference stays null unless assigned
-        // elsewhere.
         Arrow = gameObject.AddComponent<ArrowUI>();
         Score = gameObject.AddComponent<ScoreUI>();
+        Shield = gameObject.AddComponent<ShieldUI>();
         TutArrow = gameObject.AddComponent<TutorialArrowUI>();
 
         Arrow.Setup(ArrowObject);
         Score.Setup(ScoreUIFieldObj);
+        Shield.Setup(ShieldFieldObj);
         TutArrow.Setup(TutorialArrowObj, TutorialBackgroundObj);
     }
 

@@ -115,6 +115,7 @@ public class MenuNavigation : MonoBehaviour
             {
                 navigatedMenus[navigatedMenus.Count-1].Hide();
                 navigatedMenus.RemoveAt(navigatedMenus.Count-1);
+                navigatedMenus[navigatedMenus.Count-1].Display();
             }
 
             if(navigatedMenus.Count == 1)
