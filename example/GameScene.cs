@@ -137,10 +137,6 @@ public static class GameScene
         GameObject trackObj = Obj("Track");
         s.Track = trackObj.AddComponent<TrackManagement>();
         s.Track.TrackBlockInstanceCount = 4;
-        // Unity's serializer never leaves a serialized curve field null.
-        s.Track.XCurve = new AnimationCurve();
-        s.Track.YCurve = new AnimationCurve();
-        s.Track.ZCurve = new AnimationCurve();
         BuildBlocks(s.Track);
 
         BuildHud(s, managers);

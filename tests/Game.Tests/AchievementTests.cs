@@ -166,7 +166,6 @@ public class AchievementTests : EngineTest
             lives.Demon = demon.AddComponent<DemonControl>();
             lives.LifeBlobs = new[] { Obj("Blob", hud.transform).transform };
             lives.HudWarning = hud.AddComponent<MeshRenderer>();
-            lives.LifeDisapear = new AnimationCurve();
 
             EndLevelMenu menu = Obj("EndLevel").AddComponent<EndLevelMenu>();
             menu.LB = lives;

@@ -1,6 +1,5 @@
 using UIAnimation;
 using UnityEngine;
-using UnityEngine.Events;
 using Xunit;
 using static SceneBits;
 
@@ -138,7 +137,6 @@ public class UIAnimationTests : EngineTest
             flyer = go.AddComponent<LerpToUI>();
             flyer.duration = new Vector2(0.5f, 0.5f);
             flyer.lerpCurve = Linear();
-            flyer.onComplete = new UnityEvent();
         });
         int completed = 0;
         flyer.onComplete.AddListener(() => completed++);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using static SceneBits;
@@ -150,8 +149,6 @@ public class WidgetTests : GameSceneTest
             overlay = Rect("Marker", canvas, Vector2.zero, new Vector2(20, 20)).gameObject.AddComponent<ObjectOverlay>();
             overlay.target = target;
             overlay.DestroyOnLostTarget = true;
-            overlay.OnTrackingFound = new UnityEvent();
-            overlay.OnTrackingLost = new UnityEvent();
         });
         List<string> seen = new List<string>();
         overlay.OnTrackingFound.AddListener(() => seen.Add("found"));
