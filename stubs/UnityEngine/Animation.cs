@@ -145,7 +145,7 @@ namespace UnityEngine
             AnimationState state = this[animation];
             if (state == null)
             {
-                Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+                Debug.LogWarning("Animation: no state named " + animation);
                 return false;
             }
             foreach (AnimationState other in States)

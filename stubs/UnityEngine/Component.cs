@@ -120,7 +120,7 @@ namespace UnityEngine
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+                Debug.LogError("BroadcastMessage: nothing takes " + methodName);
             }
         }
 

@@ -108,7 +108,7 @@ namespace UnityEngine
             Action build;
             if (!s_Scenes.TryGetValue(buildIndex, out build))
             {
-                Debug.LogError("Level '" + buildIndex + "' couldn't be loaded because it has not been added to the build settings.");
+                Debug.LogError("LoadLevel: no scene registered for build index " + buildIndex);
                 return;
             }
             foreach (GameObject go in GameObject.all.ToArray())
@@ -313,7 +313,7 @@ namespace UnityEngine
                 MethodInfo m = Messages.FindNoArgs(pending.owner.GetType(), pending.methodName);
                 if (m == null)
                 {
-                    Debug.LogError("Trying to Invoke method: " + pending.owner.GetType().Name + "." + pending.methodName + " couldn't be called.");
+                    Debug.LogError("Invoke: no method " + pending.owner.GetType().Name + "." + pending.methodName);
                     continue;
                 }
                 Call(pending.owner, m, null);
@@ -486,7 +486,7 @@ namespace UnityEngine
             }
             else if (target is Transform)
             {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                Debug.LogError("Destroy: a Transform goes only with its GameObject");
             }
             else if (target is Component)
             {

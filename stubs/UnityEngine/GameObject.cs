@@ -124,7 +124,7 @@ namespace UnityEngine
         {
             if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
             {
-                Debug.LogError("AddComponent asking for invalid type " + componentType);
+                Debug.LogError("AddComponent: not a component type: " + componentType);
                 return null;
             }
             if (typeof(Transform).IsAssignableFrom(componentType))
@@ -218,7 +218,7 @@ namespace UnityEngine
             bool received = activeInHierarchy && Messages.Send(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("SendMessage: nothing takes " + methodName);
             }
         }
 

@@ -33,7 +33,7 @@ namespace UnityEngine
             MethodInfo method = Messages.FindNoArgs(GetType(), methodName);
             if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError("StartCoroutine: no method " + methodName);
                 return null;
             }
             IEnumerator routine;
@@ -53,7 +53,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + name + " is inactive");
                 return null;
             }
             return Coroutines.Start(this, routine, methodName);

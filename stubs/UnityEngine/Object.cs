@@ -121,7 +121,7 @@ namespace UnityEngine
             }
             if (!(go.transform.parentRef is null))
             {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("DontDestroyOnLoad: keeps root objects only");
                 return;
             }
             go.persistent = true;
@@ -146,7 +146,7 @@ namespace UnityEngine
         {
             if (original is null || original.destroyed)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate: original is null");
             }
             GameObject sourceGo = original as GameObject;
             if (sourceGo is null && original is Component)

@@ -126,7 +126,7 @@ namespace UnityEngine
         {
             if (!(parent is null) && parent.IsChildOf(this))
             {
-                Debug.LogError("Cannot make " + name + " a child of itself or of one of its children.");
+                Debug.LogError("SetParent: " + name + " would become its own descendant");
                 return;
             }
             if (ReferenceEquals(parent, parentRef))
