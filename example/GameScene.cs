@@ -136,7 +136,10 @@ public static class GameScene
 
         GameObject trackObj = Obj("Track");
         s.Track = trackObj.AddComponent<TrackManagement>();
-        s.Track.TrackBlockInstanceCount = 4;
+        s.Track.TrackBlockInstanceCount = 6;
+        // A world runs longer than the 300 units laid ahead, so the world chosen after a portal
+        // is still the next one when the cart reaches the portal's gate.
+        s.Track.ChangeWorldAfter = 400;
         BuildBlocks(s.Track);
 
         BuildHud(s, managers);

@@ -30,8 +30,8 @@ public class TrackTests : GameSceneTest
 
         game.Cart.Speed = 30;
         var worlds = new List<string>();
-        game.State.Event_Enviroment += w => worlds.Add(w + " on " + game.WorldAtCart() + ", sky " + RenderSettings.skybox.name);
-        for (int i = 0; i < 660; i++)
+        game.State.Event_Enviroment += w => worlds.Add(w + ", sky " + RenderSettings.skybox.name);
+        for (int i = 0; i < 1260; i++)
         {
             EngineHost.Step();
             // 300 units stay laid ahead, and each block starts where the one before ends.
@@ -52,8 +52,9 @@ public class TrackTests : GameSceneTest
         Assert.DoesNotContain(station, track.LiveBlocks);
         Assert.False(station.gameObject.activeSelf);
         Assert.True(track.TotalTraveled > 250);
-        // The portal block's gate changed the world (to the next one chosen; generation runs ahead).
-        Assert.Equal(new[] { "Ice on SpacePortal, sky Sky Ice" }, worlds);
+        // The portal block's gate changed the world and sky to those of the blocks that follow it.
+        Assert.Equal(new[] { game.WorldAtCart() + ", sky Sky " + game.WorldAtCart() }, worlds);
+        Assert.NotEqual("Space", game.WorldAtCart());
     }
 
     [Theory]
@@ -74,7 +75,7 @@ public class TrackTests : GameSceneTest
         Scene(play: false, setup: g => g.Track.SpaceTrackSections[1].Reversable = true);
         TrackBlock curve = game.Track.SpaceTrackSections[1];
         bool[] reversed = curve.BlockInstances.Select(b => Part<TrackSection>(b).Reverse).ToArray();
-        Assert.Equal(new[] { false, true, false, true }, reversed);
+        Assert.Equal(new[] { false, true, false, true, false, true }, reversed);
         // The curve turns right, open on the right; run backwards it turns left, open on the left.
         DodgeObject forward = Part<DodgeObject>(curve.BlockInstances[0]);
         DodgeObject backward = Part<DodgeObject>(curve.BlockInstances[1]);
