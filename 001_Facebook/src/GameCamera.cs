@@ -116,11 +116,10 @@ public class GameCamera : MonoBehaviour
         }
         else
         {
-            // After the path to the next object is applied, the position is set back to the
-            // origin.
-            AvoidObstical(DodgeObjectList[0]);
+            // The position is set back to the origin, then the path to the next object is applied.
             HPosition = 0;
             VPosition = 0;
+            AvoidObstical(DodgeObjectList[0]);
         }
     }
 

@@ -135,6 +135,8 @@ public class GameOverManager : MonoBehaviour {
         cartOverride.Speed = cartOverride.OriginalSpeed;
         diffOverride.DifficultyTicks = 0;
         PlayerCart.inst.DM.overridedTutorial = false;
+        ShieldManager.Instance.ResetShield();
+        DemonControl.UsingPowerUp = false;
 
         // Reset World, Sky, Pause Manager 
         AmbientManager.Instance.UpdateAmbient(TrackBlock.WorldType.Space);

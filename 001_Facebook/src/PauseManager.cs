@@ -125,6 +125,7 @@ public class PauseManager : MonoBehaviour {
                 DisableComponents();
             } else {
                 if(owner == Owner.UI) {
+                    GameState.Instance.TriggerPausedEvent(false);
                     PlayerCart.inst.Speed = originalSpeed;
                     playerAnimator.speed = 1f;
                     GameDifficulty.inst.EnableGameDiff();

@@ -70,5 +70,6 @@ public class ShieldManager : MonoBehaviour
 			GameOverManager.Instance.HomePortal ();
 			DemonControl.UsingPowerUp = true;
 		}
+		HudManager.Instance.Shield.SetShieldUI (m_Shield);
 	}
 }

@@ -20,6 +20,24 @@ public class CameraTests : GameSceneTest
             Vector3 ahead = s.Track.CartPosition(s.Camera.LookAheadDistance) - cam.position;
             Assert.InRange(Vector3.Distance(cam.forward, ahead.normalized), 0f, 0.1f);
         }
+
+        // Two obstacles in view, safe on the left then on the right: past the first, the camera
+        // steers from the centre to the second.
+        DodgeObject first = null, second = null;
+        EngineHost.Build(() =>
+        {
+            first = Obj("First").AddComponent<DodgeObject>();
+            second = Obj("Second").AddComponent<DodgeObject>();
+        });
+        first.AvoidGrid[3] = true;
+        second.AvoidGrid[5] = true;
+        s.Camera.ResetSmoothing();
+        s.Camera.AvoidObject(first);
+        s.Camera.AvoidObject(second);
+        Assert.Equal(-1, s.Camera.HPosition);
+        s.Camera.AvoidObjectExit(first);
+        Assert.Equal(1, s.Camera.HPosition);
+        Assert.Equal(0, s.Camera.VPosition);
     }
 
     // The camera (with its duck) and a player the test moves; the volume lowers the camera.

@@ -35,6 +35,8 @@ public class GameOverTests : GameSceneTest
         Assert.Equal(5f, game.Cart.Speed);
         Assert.False(portal.activeSelf);
         Assert.Equal(0, game.Difficulty.DifficultyTicks);
+        Assert.Equal(3, game.Shields.Shield);
+        Assert.False(DemonControl.UsingPowerUp);
         Assert.True(game.MainMenu.activeSelf);
         EngineHost.Step();
         Assert.Equal("Menu Music", SoundManager.Instance.GetComponent<AudioSource>().clip.name);
@@ -42,9 +44,11 @@ public class GameOverTests : GameSceneTest
         EngineHost.StepSeconds(3);
         Assert.Equal(0, track.TotalTraveled);
 
-        // Play again: the intro runs and the cart leaves the station.
+        // Play again: the intro runs, the cart leaves the station, and crashes count again.
         Click(game.PlayButton);
         Assert.True(RunUntil(() => track.TotalTraveled > 10, 6));
+        Assert.True(RunUntil(() => crashes == 4, 25));
+        Assert.Equal(2, game.Shields.Shield);
     }
 
     [Fact]

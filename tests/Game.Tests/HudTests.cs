@@ -24,10 +24,11 @@ public class HudTests : GameSceneTest
         EngineHost.Step();
         Assert.Equal("0", score.text);
 
-        // After a crash a shield reset shows the restored count.
+        // A crash shows the count left, and a shield reset the restored count.
         int crashes = 0;
         game.Demon.Crashed += () => crashes++;
         Assert.True(RunUntil(() => crashes == 1, 10));
+        Assert.Equal("Shield 2", shield.text);
         game.Shields.ResetShield();
         Assert.Equal(3, game.Shields.Shield);
         Assert.Equal("Shield 3", shield.text);

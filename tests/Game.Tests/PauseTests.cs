@@ -24,6 +24,8 @@ public class PauseTests : GameSceneTest
         Assert.Equal(travelled, game.Track.TotalTraveled);
         Assert.Equal(ticks, game.Difficulty.DifficultyTicks);
         Assert.Equal(0, animator.speed);
+        AudioSource wings = SoundManager.Instance.m_PlayerAudioSource;
+        Assert.False(wings.isPlaying);
         Assert.False(game.Demon.allowControl);
         Left();
         Assert.Equal(0, game.Demon.horizontalPos);
@@ -34,6 +36,7 @@ public class PauseTests : GameSceneTest
         Assert.False(game.Pause.isPaused);
         Assert.Equal(speed, game.Cart.Speed);
         Assert.Equal(1, animator.speed);
+        Assert.True(wings.isPlaying);
         Assert.True(game.Demon.allowControl);
         EngineHost.Step(60);
         Assert.True(game.Track.TotalTraveled > travelled + 5);
