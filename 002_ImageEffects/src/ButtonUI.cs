@@ -36,7 +36,7 @@ public class ButtonUI : MonoBehaviour
         }
 
         //if method name is not assigned, set it to this object's name followed by Pressed
-        if(methodToInvoke == null)
+        if(string.IsNullOrEmpty(methodToInvoke))
         {
             methodToInvoke = gameObject.name + "Pressed";
         }

@@ -43,11 +43,6 @@ public class CurveAnimationRotation : CurveAnimationTransform
 		// divides by zero.
 		float num3 = keyframes.GetKeyframeTime(num + 1) - keyframes.GetKeyframeTime(num);
 		float num4 = num2 / num3;
-		if (curveDirection == CurveDirection.backward)
-		{
-			// Backward play inverts the fraction within the current segment.
-			num4 = 1f - num4;
-		}
 		Quaternion keyframeValue = keyframes.GetKeyframeValue(num);
 		Quaternion keyframeValue2 = keyframes.GetKeyframeValue(num + 1);
 		if (applyToLocal)

@@ -43,12 +43,12 @@ public class FadeScrollerElements : MonoBehaviour
 				
 				if(scroller.scrollDirection == ScrollDirection.horizontal)
 				{
-					// Uses the local position, so the boundaries are in the element parent's
-					// space.
-					position = elements[i].transform.localPosition.x;
+					// The local position plus the anchor's offset, so the boundaries are in the
+					// scroller's space and follow the scrolling.
+					position = elements[i].transform.localPosition.x + scroller.anchor.localPosition.x;
 				}else
 				{
-					position = elements[i].transform.localPosition.y;
+					position = elements[i].transform.localPosition.y + scroller.anchor.localPosition.y;
 				}
 			
 				float distanceOut = 0;

@@ -81,10 +81,9 @@ public class GUIPopup : MenuBase
 			// Both the collider and renderer must be present on the backdrop, or this throws.
 			backdrop.GetComponent<Collider>().enabled = true;							//enable the backdrop colliders
 			backdrop.GetComponent<Renderer>().enabled = true;						//enable the backdrop renderer
+			backdropMaterialColorTransition = backdrop.GetComponent<MaterialColorTransition>();
 		}
 		
-		// This field is never assigned in this class, so the alpha snap is skipped unless
-		// something else sets it.
 		if(backdropMaterialColorTransition != null)
 		{
 			backdropMaterialColorTransition.SnapToHighestAlphaColor();				//snap the backdrop to the highest alpha color
@@ -131,7 +130,7 @@ public class GUIPopup : MenuBase
 	
 	public bool GetIsMoving()	//get if the popup is moving
 	{
-		if(curveAnimationTransform.GetCurveDirection() == CurveDirection.idle)	//if the curvedirection is idle / not moving
+		if(curveAnimationTransform.GetCurveDirection() == CurveDirection.frozen)	//if the curvedirection is frozen / not moving
 		{
 			return false;															//then it is not moving
 		}

@@ -25,15 +25,15 @@ public class ScreenPercentageScale : MonoBehaviour
 		//if we choose not to disable scaling stuff at the start
 		if(!disableOnStart)
 		{
-			//resize the object to fit within the screen space
-			ResizeObject();
-	
 			//if thisRenderer doesn't exist
 			if(thisRenderer == null)
 			{
 				//set thisRenderer to the object's renderer
 				thisRenderer = GetComponent<Renderer>();
 			}
+
+			//resize the object to fit within the screen space
+			ResizeObject();
 			
 			//if there is a screen placement class on this object
 			ScreenPlacement sp = GetComponent<ScreenPlacement>();
@@ -111,9 +111,7 @@ public class ScreenPercentageScale : MonoBehaviour
 			switch(yScaleAxis)
 			{
 			case ScaleAxis.x:
-				// This also resets y to 1, so x and y as the chosen pair would lose a y factor set
-				// by the x switch.
-				axisScale = new Vector3(axisScale.x*scaleY,1.0f,axisScale.z);
+				axisScale = new Vector3(axisScale.x*scaleY,axisScale.y,axisScale.z);
 				break;
 			case ScaleAxis.y:
 				axisScale = new Vector3(axisScale.x,1.0f*scaleY,axisScale.z);

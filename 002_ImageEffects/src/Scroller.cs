@@ -389,7 +389,7 @@ public class Scroller : MonoBehaviour {
 	
 		
 		// A swipe below -minAccelToForceNextTarget picks the first node, in scan order, that lies
-		// beyond the anchor's node coordinate. If no node matches, this falls through to 0.
+		// beyond the anchor's node coordinate. If no node matches, it stays on the nearest node.
 		if (accel[(int)scrollDirection] < -minAccelToForceNextTarget) {															// User had a directive momentum, so we find the node that is after the current node.
 			if (scrollDirection == ScrollDirection.horizontal) {
 				for (int i = 1; i < nodes.Length; i++) {
@@ -423,7 +423,7 @@ public class Scroller : MonoBehaviour {
 		}
 
 		// Reached only when a strong swipe finds no node in its direction.
-		return 0;
+		return -nodes[GetNearestNode()].localPosition[(int)scrollDirection];
 	}
 
 	// Determine the distance between the anchor and the node.
@@ -456,10 +456,10 @@ public class Scroller : MonoBehaviour {
 	public void SnapToNode(int nodeIndex) {
 		switch(scrollDirection) {
 			case ScrollDirection.horizontal:
-				anchor.localPosition = new Vector3(nodes[nodeIndex].localPosition.x, anchor.localPosition.y, anchor.localPosition.z);
+				anchor.localPosition = new Vector3(-nodes[nodeIndex].localPosition.x, anchor.localPosition.y, anchor.localPosition.z);
 				break;
 			case ScrollDirection.vertical:
-				anchor.localPosition = new Vector3(anchor.localPosition.x, nodes[nodeIndex].localPosition.y, anchor.localPosition.z);
+				anchor.localPosition = new Vector3(anchor.localPosition.x, -nodes[nodeIndex].localPosition.y, anchor.localPosition.z);
 				break;
 		}
 	}
@@ -477,7 +477,7 @@ public class Scroller : MonoBehaviour {
 	public bool IsValidButtonTouch(int buttonIndex) {
 		if (scrollState == ScrollerState.touched || scrollState == ScrollerState.awaitingInput) {
 			// A fixed tolerance of 1 world unit on the scroll axis.
-			if (Mathf.Abs(anchor.localPosition[(int)scrollDirection] - nodes[buttonIndex].localPosition[(int)scrollDirection]) < 1f) { 	// Let's the threshold of 1f for center for now without justifying with scene and camera sizes.
+			if (Mathf.Abs(anchor.localPosition[(int)scrollDirection] + nodes[buttonIndex].localPosition[(int)scrollDirection]) < 1f) { 	// Let's the threshold of 1f for center for now without justifying with scene and camera sizes.
 				return true;
 			}
 		}

@@ -193,6 +193,9 @@ public class AchievementTests : EngineTest
         Assert.True(endMenu.activeSelf);
         EngineHost.StepSeconds(1);
         Assert.Equal(stone != null, stoneParent.GetComponent<CurveAnimationPosition>().GetCurveDirection() == CurveDirection.up);
+        // The stone rises to the curve's last key.
+        EngineHost.StepSeconds(1);
+        Assert.Equal(stone != null ? 1f : 0f, stoneParent.position.y, 3);
     }
 
     [Fact]

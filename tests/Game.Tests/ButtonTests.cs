@@ -37,7 +37,6 @@ public class ButtonTests : EngineTest
         ButtonUI button = go.AddComponent<ButtonUI>();
         button.materialStates = new[] { new Material(), new Material() };
         button.scriptWithMethodToInvoke = target;
-        button.methodToInvoke = name + "Pressed";
         return button;
     }
 

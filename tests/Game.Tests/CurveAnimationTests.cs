@@ -111,6 +111,11 @@ public class CurveAnimationTests : EngineTest
         EngineHost.StepSeconds(0.6f);
         Assert.Equal(90f, t.eulerAngles.y, 1);
         Assert.Equal(2f, t.localScale.y, 3);
+
+        // Backward, the pose follows the timer down from the last key.
+        turn.AnimateTransform(CurveDirection.backward);
+        EngineHost.StepSeconds(0.25f);
+        Assert.InRange(t.eulerAngles.y, 62f, 73f);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class ScreenLayoutTests : EngineTest
     }
 
     // A unit quad a fifth of the screen wide and a tenth high, its top-left corner a tenth of
-    // the screen in from the top-left corner.
+    // the screen in from the top-left corner; the scale finds the renderer itself.
     [Theory]
     [InlineData(1000, 500)]
     [InlineData(500, 1000)]
@@ -33,7 +33,6 @@ public class ScreenLayoutTests : EngineTest
             place.anchorPointMeshPercentage = new Vector2(-1, 1);
             ScreenPercentageScale scale = go.AddComponent<ScreenPercentageScale>();
             scale.cam = cam;
-            scale.thisRenderer = renderer;
             scale.screenPercentage = new Vector2(0.2f, 0.1f);
             scale.xScaleAxis = ScaleAxis.x;
             scale.yScaleAxis = ScaleAxis.y;
@@ -45,6 +44,14 @@ public class ScreenLayoutTests : EngineTest
         Assert.Equal(1f, t.localScale.z, 3);
         Assert.Equal(-0.5f * worldWidth + 0.1f * worldWidth + 0.1f * worldWidth, t.position.x, 3);
         Assert.Equal(5f - 1f - 0.5f, t.position.y, 3);
+
+        // With the axes swapped, the x factor lands on y and the y factor does not overwrite it.
+        ScreenPercentageScale scale = t.GetComponent<ScreenPercentageScale>();
+        t.localScale = Vector3.one;
+        scale.xScaleAxis = ScaleAxis.y;
+        scale.yScaleAxis = ScaleAxis.x;
+        scale.ResizeObject();
+        Assert.Equal(0.2f * worldWidth, t.localScale.y, 3);
     }
 
     [Fact]

@@ -93,6 +93,12 @@ public class ScrollTests : EngineTest
         Lift();
         Assert.Equal(-2f, scroller.anchor.localPosition.x, 3);
         Assert.Equal(ScrollerState.awaitingInput, scroller.GetState());
+
+        // Snapped to the last node, that node is centred and takes a button touch; the first does not.
+        scroller.SnapToNode(2);
+        Assert.Equal(-8f, scroller.anchor.localPosition.x, 3);
+        Assert.True(scroller.IsValidButtonTouch(2));
+        Assert.False(scroller.IsValidButtonTouch(0));
     }
 
     [Fact]
@@ -107,6 +113,12 @@ public class ScrollTests : EngineTest
         EngineHost.StepSeconds(3f);
         Assert.Equal(-8f, scroller.anchor.localPosition.x, 3);
         Assert.Equal(1f, scroller.GetScrollerPercentage(), 3);
+
+        // Stopped after the fling, with no node beyond it: it stays on the last node.
+        scroller.StopScroller();
+        EngineHost.StepSeconds(1f);
+        Assert.Equal(-8f, scroller.anchor.localPosition.x, 3);
+        scroller.StartScroller();
 
         // Dragged past the first node and let go: back to the limit at 0.
         Press(500, 750, 0.5f);
@@ -148,5 +160,10 @@ public class ScrollTests : EngineTest
         elements[0].transform.localPosition = Vector3.zero;
         EngineHost.Step();
         Assert.Equal(1f, elements[0].GetComponent<Renderer>().material.color.a);
+
+        // Scrolled 2 units left, the elements fade by where the list has moved them.
+        Press(700, 600, 0.2f);
+        Assert.Equal(0.5f, elements[1].GetComponent<Renderer>().material.color.a, 3);
+        Assert.Equal(1f, elements[2].GetComponent<Renderer>().material.color.a, 3);
     }
 }

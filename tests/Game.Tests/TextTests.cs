@@ -129,6 +129,11 @@ public class TextTests : EngineTest
         Assert.True(popup.GetIsHidden());
         Assert.False(backdrop.GetComponent<Collider>().enabled);
         Assert.Equal(0f, backdrop.GetComponent<Renderer>().material.color.a, 3);
+
+        // Shown instantly, the backdrop is there at once, at full alpha.
+        popup.InstantDisplay();
+        Assert.True(backdrop.GetComponent<Collider>().enabled);
+        Assert.Equal(1f, backdrop.GetComponent<Renderer>().material.color.a, 3);
     }
 
     [Fact]
