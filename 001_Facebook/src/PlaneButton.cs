@@ -33,12 +33,12 @@ public class PlaneButton : MonoBehaviour {
                 {
                     if (PositionOverButton(touch.position))
                     {
-                        // A click needs both the press and the release over the button; releasing
-                        // elsewhere keeps TouchedID until the next press.
+                        // A click needs both the press and the release over the button; every
+                        // release ends the press.
                         Clicked();
                         GlobalSounds.inst.PlaySound("Click", 0f);
-                        TouchedID = -1;
                     }
+                    TouchedID = -1;
                 }
             }
 
@@ -59,8 +59,8 @@ public class PlaneButton : MonoBehaviour {
                     {
                         Clicked();
                         GlobalSounds.inst.PlaySound("Click", 0f);
-                        TouchedID = -1;
                     }
+                    TouchedID = -1;
                 }
             }
         }

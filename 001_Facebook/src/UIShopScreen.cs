@@ -31,6 +31,7 @@ public class UIShopScreen : MonoBehaviour {
     subpageChanger.OnChange += OnSubpageChange;
     subpageChanger.OnChangeComplete += OnSubpageChangeComplete;
 
+    InitItems();
     // Invoking the default tab button runs the page-change flow, which picks the first item list.
     defaultButton.onClick.Invoke();
   }

@@ -157,8 +157,20 @@ public class PageTests : GameSceneTest
         Finger(centre, TouchPhase.Began);
         Finger(centre, TouchPhase.Ended);
         Assert.Equal(1, clicks);
+        // A press released elsewhere is over: a later press elsewhere released here is no click.
+        Finger(centre, TouchPhase.Began);
+        Finger(corner, TouchPhase.Ended);
+        Finger(corner, TouchPhase.Began);
+        Finger(centre, TouchPhase.Ended);
+        Assert.Equal(1, clicks);
 
         EngineHost.SetTouches();
+        foreach ((Vector2 at, bool held) in new[] { (centre, true), (corner, false), (corner, true), (centre, false) })
+        {
+            EngineHost.SetMouse(at, held);
+            EngineHost.Step();
+        }
+        Assert.Equal(1, clicks);
         EngineHost.SetMouse(centre, true);
         EngineHost.Step();
         EngineHost.SetMouse(centre, false);

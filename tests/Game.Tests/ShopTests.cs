@@ -210,6 +210,13 @@ public class ShopTests : EngineTest
 
         suits.NewSuit(shop.GetSuitEquipped());
         Assert.Equal("Gold", body.sharedMaterial.name);
+
+        // Started again with the same saves, the shop keeps the equipped suit.
+        EngineHost.Reset();
+        EngineHost.PersistentDataPath = dataPath;
+        BuildShop();
+        Assert.Equal("Gold", shop.GetSuitEquipped().name);
+        Assert.True(Row("Suits", "Gold").shopItem.equipped);
     }
 
     [Fact]
