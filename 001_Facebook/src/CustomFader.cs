@@ -10,7 +10,6 @@ public class CustomFader : MonoBehaviour {
 
     #region Variables
     public float fadeTime = 0.5f;
-    public bool startCovered = false;
 
     private CanvasGroup fadeGroup;
 
@@ -27,7 +26,7 @@ public class CustomFader : MonoBehaviour {
     void Awake() {
         m_Instance = this;
         fadeGroup = GetComponent<CanvasGroup>();
-        fadeGroup.alpha = startCovered ? 1 : 0;
+        fadeGroup.alpha = 0;
     }
     #endregion
 

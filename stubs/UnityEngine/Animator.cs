@@ -15,27 +15,15 @@ namespace UnityEngine
             m_Bools[name] = value;
         }
 
-        // No state machine consumes it, so a set trigger stays set and reads true.
+        // No state machine consumes it, so a set trigger stays set.
         public void SetTrigger(string name)
         {
             m_Bools[name] = true;
         }
 
-        public bool GetBool(string name)
-        {
-            bool value;
-            return m_Bools.TryGetValue(name, out value) && value;
-        }
-
         public void SetFloat(string name, float value)
         {
             m_Floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            return m_Floats.TryGetValue(name, out value) ? value : 0f;
         }
     }
 }

@@ -10,11 +10,6 @@ namespace UnityEngine
             s_Level = index;
         }
 
-        internal static int GetQualityLevel()
-        {
-            return s_Level;
-        }
-
         internal static void Reset()
         {
             s_Level = 0;

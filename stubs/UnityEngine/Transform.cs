@@ -105,11 +105,6 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        internal Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         internal bool IsChildOf(Transform other)
         {
             for (Transform t = this; !(t is null); t = t.parentRef)
@@ -168,11 +163,6 @@ namespace UnityEngine
         {
             Vector3 p = parentRef is null ? position : parentRef.InverseTransformPoint(position);
             return Divide(Quaternion.Inverse(localRot) * (p - localPos), localScl);
-        }
-
-        internal Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
         }
 
         public Vector3 InverseTransformDirection(Vector3 direction)

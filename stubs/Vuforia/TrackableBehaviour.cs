@@ -23,11 +23,6 @@ namespace Vuforia
             get { return trackableName; }
         }
 
-        public Status CurrentStatus
-        {
-            get { return status; }
-        }
-
         public void RegisterTrackableEventHandler(ITrackableEventHandler handler)
         {
             handlers.Add(handler);
