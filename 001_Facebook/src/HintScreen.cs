@@ -44,6 +44,7 @@ public class HintScreen : MonoBehaviour
         {
             Destroy(transform.gameObject);
         }
+        CurrentDisplayArrows = new Transform[0];
         TrackSection[] curTracks = transform.parent.GetComponentsInChildren<TrackSection>();
         // A panel only draws when its reversed flag matches the first TrackSection under the same
         // parent, so panels on the other facing stay empty.

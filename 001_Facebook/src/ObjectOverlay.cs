@@ -62,21 +62,27 @@ public class ObjectOverlay : MonoBehaviour {
     void LateUpdate() {
 
         if( !target ){
+            // A target destroyed while it was found counts as lost.
+            if( TrackingState == TrackingStates.Found ) {
+                TrackingState = TrackingStates.Lost;
+                if ( DestroyOnLostTarget ) { Destroy( gameObject ); }
+            }
             return;
         }
 
-        //Convert
-        worldPos = Camera.main.WorldToScreenPoint(target.transform.position);
+        //Convert; behind the camera (negative z) the screen point is mirrored
+        Vector3 screenPoint = Camera.main.WorldToScreenPoint(target.transform.position);
+        worldPos = screenPoint;
 
         /* Bool explanation.
-         * We want the object to be tracked when:
+         * We want the object to be tracked when it is in front of the camera and:
          * 
          * Either we want it to tracked globally and without boundaries.
          * Or we want it to follow boundaries and be contained within
          * the boundaries.
          */
 
-        if (GlobalTracking || RectTransformUtility.RectangleContainsScreenPoint( parentRect, worldPos, AscociatedCamera)) {
+        if (screenPoint.z > 0 && (GlobalTracking || RectTransformUtility.RectangleContainsScreenPoint( parentRect, worldPos, AscociatedCamera))) {
         
 
             //Convert to anchor position

@@ -118,8 +118,8 @@ public class PageChanger : MonoBehaviour {
             Init();
         }
 
-        // Requests during a slide are ignored.
-        if ( animating ) { return; }
+        // Requests during a slide, or while one waits for the end of the frame to start, are ignored.
+        if ( animating || nextPage ) { return; }
 
         //Check that the new page exists
         if(!pageSelector.Contains(page)) {
@@ -147,7 +147,9 @@ public class PageChanger : MonoBehaviour {
             StartCoroutine(StartAnimation());
         } else {
             // With None the switch is immediate, and OnChangeComplete is not raised.
-            currentPage.SetActive(false);
+            if( currentPage && currentPage != nextPage ) {
+                currentPage.SetActive( false );
+            }
             currentPage = nextPage;
             currentPageRT = nextPageRT;
             nextPage = null;
@@ -188,8 +190,7 @@ public class PageChanger : MonoBehaviour {
 
     private IEnumerator StartAnimation()
     {
-        // animating is set only after this wait, so a second NewPage call within the same frame is
-        // still accepted.
+        // animating is set only after this wait; until then nextPage turns a second NewPage away.
         yield return new WaitForEndOfFrame();
         timer = 0;
         animating = true;
@@ -214,7 +215,7 @@ public class PageChanger : MonoBehaviour {
 
         if (timer >= 1) {
             animating = false;
-            if( currentPage ) {
+            if( currentPage && currentPage != nextPage ) {
                 currentPage.SetActive( false );
             }
             currentPage = nextPage;

@@ -53,8 +53,8 @@ public class PageChangerAnimated : MonoBehaviour {
 
     public void ExitCurrentPage( string newPageName, TransitionAnimation animation ) {
 
-        // Requests during a transition are dropped, not queued.
-        if ( animating ) { return;  }
+        // Requests during a transition, and for pages the selector lacks, are dropped, not queued.
+        if ( animating || !pageSelector.Contains( newPageName ) ) { return;  }
 
         animating = true;
 

@@ -26,7 +26,7 @@ public class PageTransitionAnimax : MonoBehaviour {
 
     private void GoToStart() {
         exitAnimation.SetTimerToStart();
-        entranceAnimation.UpdateAnimations();
+        exitAnimation.UpdateAnimations();
 
         exitAnimation.Stop();
 

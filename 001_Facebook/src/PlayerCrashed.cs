@@ -11,6 +11,7 @@ public class PlayerCrashed : MonoBehaviour
     ParticleSystem crashParticle;
 
     float originalSpeed;
+    bool crashRunning;
 
     private void Awake()
     {
@@ -34,7 +35,9 @@ public class PlayerCrashed : MonoBehaviour
 
     IEnumerator ProcessPlayerHitVisualisation()
     {
-        originalSpeed = PlayerCart.inst.Speed;
+        // A crash during an earlier crash or return keeps the speed from before the first one.
+        if (!crashRunning) originalSpeed = PlayerCart.inst.Speed;
+        crashRunning = true;
         while(true)
         {
             if (!PauseManager.Instance.isPaused)
@@ -81,6 +84,7 @@ public class PlayerCrashed : MonoBehaviour
                 {
                     crashParticle.Stop();
                     transform.localPosition = Vector3.zero;
+                    crashRunning = false;
                     // With no shield left, the cart keeps its crash speed.
                     if (ShieldManager.Instance.Shield > 0)
                     {

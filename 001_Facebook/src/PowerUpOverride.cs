@@ -14,7 +14,7 @@ public class PowerUpOverride : MonoBehaviour
 
     IEnumerator Boost(int distanceTillFinished, float newSpeed)
     {
-
+        currentDistance = 0;
         DemonControl.UsingPowerUp = true;
         PlayerCart.inst.DemonMoved += UpdateDistance;
         float originalSpeed = PlayerCart.inst.Speed;

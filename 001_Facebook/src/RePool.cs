@@ -13,7 +13,7 @@ public class RePool : MonoBehaviour {
 
 	void OnDisable()
 	{
-		StopCoroutine (RePoolObject ());
+		StopAllCoroutines ();
 	}
 
 	IEnumerator RePoolObject()

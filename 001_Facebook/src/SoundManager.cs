@@ -78,9 +78,9 @@ public class SoundManager : MonoBehaviour
 
 	public void ToggleMute ()
 	{
+		muted = !muted;
 		audioListener.enabled = !muted;
 		m_PlayerAudioSource.enabled = !muted;
-		muted = !muted;
 
 		// Broadcasts the new state so trigger sounds can pause or resume.
 		GameState.Instance.TriggerEventIsMuted (muted);

@@ -17,7 +17,6 @@ public class StartBlock : MonoBehaviour {
     void    Awake()
     {
         inst = this;
-        enabled = false;
     }
 
     /// <summary>

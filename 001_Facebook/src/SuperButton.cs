@@ -124,10 +124,10 @@ public class SuperButton : Selectable,
     /// </summary>
     public override void OnPointerUp(PointerEventData eventData)
     {
+        base.OnPointerUp(eventData);
+
         // After a hold has fired, the release that ends that press raises no onUp.
         if (!allowUpEvent) return;
-
-        base.OnPointerUp(eventData);
 
         if (!Checks(eventData))
         {
@@ -253,7 +253,7 @@ public class SuperButton : Selectable,
             return;
 
         // check for held event
-        heldDuration += Time.deltaTime;
+        heldDuration += Time.unscaledDeltaTime;
         if (heldDuration >= holdDuration)
         {
             OnPointerHover();

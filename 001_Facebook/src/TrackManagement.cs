@@ -51,7 +51,7 @@ public class TrackBlock
     {
         // The scan starts at a random slot and wraps, so each instance is checked once. It returns
         // null when all are in use.
-        int rnd = Random.Range(0, BlockInstances.Length - 1);
+        int rnd = Random.Range(0, BlockInstances.Length);
         for (int i = 0; i < BlockInstances.Length; i++)
         {
             int t = (rnd + i) % BlockInstances.Length;
@@ -143,6 +143,7 @@ public class TrackBlock
 			}
             // Called after any reversal so the points follow the final direction.
             se.CalcTrack();
+            CaculateCombinedAvoid(BlockInstances[i]);
         }
 
         // Instances stay hidden until checked out.
@@ -403,11 +404,11 @@ public class TrackManagement : MonoBehaviour
         }
         List<TrackBlock> AllBlocks = GetPartsOfWorldType(CurrentWorld);
 
-        int rnd = Random.Range(0, AllBlocks.Count - 1);
+        int rnd = Random.Range(0, AllBlocks.Count);
 
         // Avoids picking the same index twice in a row. The modulo wraps it back into range.
         if (LastBlock == rnd && AllBlocks.Count != 0)
-            rnd = (rnd + Random.Range(1, AllBlocks.Count - 1)) % AllBlocks.Count;
+            rnd = (rnd + Random.Range(1, AllBlocks.Count)) % AllBlocks.Count;
            
         
         
@@ -458,7 +459,9 @@ public class TrackManagement : MonoBehaviour
         else
         {
 
-            while (changed == false)
+            // Bounded, so with no other usable world the change keeps the world chosen last.
+            int tries = 0;
+            while (changed == false && ++tries <= 100)
             {
 
                 // With 8 world types this is Range(1, 4), which gives 1 to 3: Fire, Ice or Space.
@@ -565,7 +568,7 @@ public class TrackManagement : MonoBehaviour
         return blktype;
     }
 
-	static bool[] LastAvoid;
+	static bool[] LastAvoid = new bool[9];
 	
 	/// <summary>
 	/// Ascending by how many grid slots a block shares with the last placed block's avoid grid, so

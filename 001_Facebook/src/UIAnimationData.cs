@@ -107,10 +107,10 @@ public class UIAnimationData
         switch (rotationType)
         {
             case AnchorType2.Local:
-                target.transform.eulerAngles = animatedRotation.Evaluate(t);
+                target.transform.localEulerAngles = animatedRotation.Evaluate(t);
                 break;
             case AnchorType2.Global:
-                target.transform.localEulerAngles = animatedRotation.Evaluate(t);
+                target.transform.eulerAngles = animatedRotation.Evaluate(t);
                 break;
 
         }
@@ -156,10 +156,10 @@ public class UIAnimationData
         switch (rotationType)
         {
             case AnchorType2.Local:
-                animatedRotation.start = target.transform.eulerAngles;
+                animatedRotation.start = target.transform.localEulerAngles;
                 break;
             case AnchorType2.Global:
-                animatedRotation.start = target.transform.localEulerAngles;
+                animatedRotation.start = target.transform.eulerAngles;
                 break;
         }
 
@@ -188,10 +188,10 @@ public class UIAnimationData
         switch (rotationType)
         {
             case AnchorType2.Local:
-                animatedRotation.end = target.transform.eulerAngles;
+                animatedRotation.end = target.transform.localEulerAngles;
                 break;
             case AnchorType2.Global:
-                animatedRotation.end = target.transform.localEulerAngles;
+                animatedRotation.end = target.transform.eulerAngles;
                 break;
         }
 

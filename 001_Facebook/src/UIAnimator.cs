@@ -116,13 +116,11 @@ public class UIAnimator : MonoBehaviour
 
         switch (rotationType)
         {
-            // "Local" writes world euler angles and "Global" writes local ones; AssignToStart and
-            // AssignToEnd read with the same pairing, so recorded values round-trip.
             case AnchorType2.Local:
-                transform.eulerAngles = animatedRotation.Evaluate(t);
+                transform.localEulerAngles = animatedRotation.Evaluate(t);
                 break;
             case AnchorType2.Global:
-                transform.localEulerAngles = animatedRotation.Evaluate(t);
+                transform.eulerAngles = animatedRotation.Evaluate(t);
                 break;
 
         }
@@ -180,10 +178,10 @@ public class UIAnimator : MonoBehaviour
         switch (rotationType)
         {
             case AnchorType2.Local:
-                animatedRotation.start = transform.eulerAngles;
+                animatedRotation.start = transform.localEulerAngles;
                 break;
             case AnchorType2.Global:
-                animatedRotation.start = transform.localEulerAngles;
+                animatedRotation.start = transform.eulerAngles;
                 break;
         }
 
@@ -212,10 +210,10 @@ public class UIAnimator : MonoBehaviour
         switch (rotationType)
         {
             case AnchorType2.Local:
-                animatedRotation.end = transform.eulerAngles;
+                animatedRotation.end = transform.localEulerAngles;
                 break;
             case AnchorType2.Global:
-                animatedRotation.end = transform.localEulerAngles;
+                animatedRotation.end = transform.eulerAngles;
                 break;
         }
 

@@ -86,14 +86,13 @@ public class UIScreens : MonoBehaviour {
 
   private void OnGetFriends(JsonData friendData)
   {
-    // Arrays are sized from Count before the null and IsArray checks below.
-    urls = new string[friendData.Count];
-    // Filled with nulls up front so downloads finishing in any order can write by index.
-    images = new List<Texture>(new Texture[friendData.Count]);
-    imagesLoaded = 0;
-    facebookFriends = new FacebookFriend[friendData.Count];
     if (friendData != null && friendData.IsArray && friendData.Count > 0)
     {
+      urls = new string[friendData.Count];
+      // Filled with nulls up front so downloads finishing in any order can write by index.
+      images = new List<Texture>(new Texture[friendData.Count]);
+      imagesLoaded = 0;
+      facebookFriends = new FacebookFriend[friendData.Count];
       for (var i = 0; i < friendData.Count; i++)
       {
         Debug.Log(friendData[i]["avatarURL"]);
@@ -142,6 +141,7 @@ public class UIScreens : MonoBehaviour {
     facebook.OnInit -= OnLogin;
     facebook.OnLogin -= OnLogin;
     competitionLogic.OnGetFriends -= OnGetFriends;
+    competitionLogic.OnFBError -= OnFBError;
     achievementsControl.CompletedAchievement -= OnAchievementCompleted;
   }
 }

@@ -132,13 +132,11 @@ public class UISelfAnimator : MonoBehaviour {
 
         switch(rotationType)
         {
-            // "Local" sets world angles and "Global" sets local ones; the Assign methods read with
-            // the same mapping, so they stay consistent.
             case AnchorType2.Local:
-                transform.eulerAngles = animatedRotation.Evaluate(t);
+                transform.localEulerAngles = animatedRotation.Evaluate(t);
                 break;
             case AnchorType2.Global:
-                transform.localEulerAngles = animatedRotation.Evaluate(t);
+                transform.eulerAngles = animatedRotation.Evaluate(t);
                 break;
 
         }
@@ -199,10 +197,10 @@ public class UISelfAnimator : MonoBehaviour {
         switch(rotationType)
         {
             case AnchorType2.Local:
-                animatedRotation.start = transform.eulerAngles;
+                animatedRotation.start = transform.localEulerAngles;
                 break;
             case AnchorType2.Global:
-                animatedRotation.start = transform.localEulerAngles;
+                animatedRotation.start = transform.eulerAngles;
                 break;
         }
 
@@ -232,10 +230,10 @@ public class UISelfAnimator : MonoBehaviour {
         switch(rotationType)
         {
             case AnchorType2.Local:
-                animatedRotation.end = transform.eulerAngles;
+                animatedRotation.end = transform.localEulerAngles;
                 break;
             case AnchorType2.Global:
-                animatedRotation.end = transform.localEulerAngles;
+                animatedRotation.end = transform.eulerAngles;
                 break;
         }
 

@@ -30,7 +30,10 @@ public abstract class AnimatedMenuBase : MenuBase
     {
 		// The parent is activated before animating, since animations on inactive objects would not
 		// be seen.
-		guiParent.active = true;
+		if(guiParent != null)
+		{
+			guiParent.active = true;
+		}
 	
         for(int i = 0; i < cats.Length; i ++)
         {

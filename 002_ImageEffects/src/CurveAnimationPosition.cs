@@ -55,8 +55,7 @@ public class CurveAnimationPosition : CurveAnimationTransform
 
 	public void RecordCurrentPosition(int keyframeToUpdate)
 	{
-		// Always stores the world position, even when applyToLocal is set.
-		keyframes.SetKeyframe(keyframeToUpdate, base.transform.position, 0f);
+		keyframes.SetKeyframe(keyframeToUpdate, applyToLocal ? base.transform.localPosition : base.transform.position, 0f);
 	}
 
 	public void SnapPositionToKeyframe(int keyframeToUpdate)

@@ -62,13 +62,19 @@ public class CurveAnimationRotation : CurveAnimationTransform
 
 	public void RecordCurrentRotation(int keyframeToUpdate)
 	{
-		// Records the world rotation, but snapping applies it locally regardless of applyToLocal.
-		keyframes.SetKeyframe(keyframeToUpdate, base.transform.rotation, 0f);
+		keyframes.SetKeyframe(keyframeToUpdate, applyToLocal ? base.transform.localRotation : base.transform.rotation, 0f);
 	}
 
 	public void SnapRotationToKeyframe(int keyframeToUpdate)
 	{
-		base.transform.localRotation = keyframes.GetKeyframeValue(keyframeToUpdate);
+		if (applyToLocal)
+		{
+			base.transform.localRotation = keyframes.GetKeyframeValue(keyframeToUpdate);
+		}
+		else
+		{
+			base.transform.rotation = keyframes.GetKeyframeValue(keyframeToUpdate);
+		}
 	}
 
 	protected override void SnapToFirstKeyframe()

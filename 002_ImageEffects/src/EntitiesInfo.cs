@@ -11,7 +11,9 @@ public class EntitiesInfo : ImportTextInfo
 
 		// Replaces the base Awake rather than calling it, so the import runs once before the rows
 		// are split.
-		ImportString();
+		if (onAwake) {
+			ImportString();
+		}
 
 		CreateEntityInfoArray();
 	}

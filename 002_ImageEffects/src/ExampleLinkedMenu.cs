@@ -23,7 +23,7 @@ public class ExampleLinkedMenu : LinkedMenu
 	public override void MenuElementInteraction(int elementIndex)
 	{
 		// Ignores the press if the scroller moved, so drags are not read as taps.
-		if (!scroller.HasScrollerMoved())
+		if (scroller == null || !scroller.HasScrollerMoved())
 		{
 			MenuComplete(elementIndex);
 		}

@@ -11,7 +11,9 @@ public class ImportTextInfo : MonoBehaviour
 	
 	public virtual void Awake() 
 	{
-		ImportString();
+		if (onAwake) {
+			ImportString();
+		}
 	}
 	
 	public void ImportString() 
@@ -28,10 +30,10 @@ public class ImportTextInfo : MonoBehaviour
 	
 	public void ImportString(string unseparatedString) 
 	{
-		// Splits on the first character of delimiter only. Every entry is trimmed.
+		// Splits on the first character of delimiter only. With trimStrings every entry is trimmed.
 		textStrings = unseparatedString.Split(delimiter[0]);
 
-		for (int i = 0; i < textStrings.Length; i++) {
+		for (int i = 0; trimStrings && i < textStrings.Length; i++) {
 			textStrings[i] = textStrings[i].Trim();
 		}
 	}

@@ -128,7 +128,7 @@ public class ScreenPlacement : MonoBehaviour
 			//if there is an alignment renderer
 			//horizonal positioning
 			//then we set the new X position to the bounds of the renderer
-			float posX = 0.0f;
+			float posX = transform.position.x;
 			
 			//we do switch statements instead of if statements to make the program run faster if a game has a lot of these components
 			switch(screenAlignment.horizontalAlignment)
@@ -153,7 +153,7 @@ public class ScreenPlacement : MonoBehaviour
 
 			// Vertical positioning
 			//then we set the new Y position to the bounds of the renderer
-			float posY = 0.0f;
+			float posY = transform.position.y;
 			
 			//we do switch statements instead of if statements to make the program run faster if a game has a lot of these components
 			switch(screenAlignment.verticalAlignment)

@@ -52,6 +52,7 @@ public class Scroller : MonoBehaviour {
 		if (anchor == null) {																				// Determine if there an anchor reference.  If not, create one.
 			GameObject anchorObject = new GameObject();																// Create an empty game object to act as an anchor. 
 			GameObject thisAnchorObject = Instantiate(anchorObject, transform.position, transform.rotation) as GameObject;
+			Destroy(anchorObject);
 			anchor = thisAnchorObject.transform;
 			anchor.transform.parent = transform;
 			anchor.name = gameObject.name + " anchor";
@@ -163,7 +164,7 @@ public class Scroller : MonoBehaviour {
 
 			// Apply decceleration damping.
 			afterTouchAcceleration = Vector2.Lerp(afterTouchAcceleration, Vector2.zero, afterTouchLerpTimer);
-			afterTouchLerpTimer += deceleration * Time.deltaTime;
+			afterTouchLerpTimer += deceleration * (isTimescaleIndependent ? TimescaleIndependent.inst.deltaTime : Time.deltaTime);
 
 			// Check the distance between the last position of the notch and it's new position.  If it has moved beyond the notches, we can then stop the movement and lerp it to the nearest notch.
 			if (anchor.localPosition != KeepWithinLimits(anchor.localPosition)) {												// Keep within the limits when scrolling is done.
@@ -182,10 +183,10 @@ public class Scroller : MonoBehaviour {
 				// The anchor closes a fixed fraction of the remaining gap each frame. At 60 fps
 				// and a speed of 10 that is about a sixth, so it never arrives exactly without the
 				// snap below.
-				anchor.localPosition = new Vector3( Mathf.Lerp(anchor.localPosition.x, targetPosition, Time.deltaTime * centerLerpSpeed), 
+				anchor.localPosition = new Vector3( Mathf.Lerp(anchor.localPosition.x, targetPosition, (isTimescaleIndependent ? TimescaleIndependent.inst.deltaTime : Time.deltaTime) * centerLerpSpeed), 
 				                                   anchor.localPosition.y, anchor.localPosition.z);
 			} else {
-				anchor.localPosition = new Vector3( anchor.localPosition.x, Mathf.Lerp(anchor.localPosition.y, targetPosition, Time.deltaTime * centerLerpSpeed), 
+				anchor.localPosition = new Vector3( anchor.localPosition.x, Mathf.Lerp(anchor.localPosition.y, targetPosition, (isTimescaleIndependent ? TimescaleIndependent.inst.deltaTime : Time.deltaTime) * centerLerpSpeed), 
 				                                   anchor.localPosition.z); 
 			}
 

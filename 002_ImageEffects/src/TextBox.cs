@@ -108,7 +108,7 @@ public class TextBox : MonoBehaviour
 			totalHeight += adjustedHeight + spaceBetweenTexts;
 
 			//remove the last addition of space
-			if(i == spriteTexts.Length - 1 && i > 0)
+			if(i == spriteTexts.Length - 1)
 			{
 				totalHeight -= spaceBetweenTexts;
 			}

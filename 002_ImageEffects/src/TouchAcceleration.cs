@@ -64,15 +64,15 @@ public class TouchAcceleration : MonoBehaviour {
 		Vector2	totalDistances = new Vector2();
 
 		// The differences cancel to last minus first. With x going from 100 to 190 this gives 90,
-		// divided by 10 gives 9 px per fixed step.
+		// divided by the 9 steps gives 10 px per fixed step.
 		for (int i = 0; i < totalTouchSamples - 1; i++) {
 			totalDistances  = new Vector2(totalDistances.x + (touchSamples[i + 1].x - touchSamples[i].x), 
 										  totalDistances.y + (touchSamples[i + 1].y - touchSamples[i].y) );
 		}
 
 
-		Vector2 	averageDistance = new Vector2(totalDistances.x / totalTouchSamples, 
-											   totalDistances.y / totalTouchSamples);
+		Vector2 	averageDistance = new Vector2(totalDistances.x / (totalTouchSamples - 1), 
+											   totalDistances.y / (totalTouchSamples - 1));
 
 		return averageDistance;
 	}

@@ -35,8 +35,8 @@ public class WaypointsSetCurveAnimation : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Divides by the waypoint count, not the segment count: three points 2 apart give 4/3. With no
-	/// waypoints this is 0/0.
+	/// Divides by the segment count: three points 2 apart give 2. With fewer than two waypoints this
+	/// is 0/0.
 	/// </summary>
 	public float GetAverageWaypointDistance()
 	{
@@ -48,7 +48,7 @@ public class WaypointsSetCurveAnimation : MonoBehaviour
 				num += (waypoints[i].position - waypoints[i - 1].position).magnitude;
 			}
 		}
-		return num / (float)waypoints.Length;
+		return num / (float)(waypoints.Length - 1);
 	}
 
 	public void CreateAnimationCurves()
@@ -79,7 +79,7 @@ public class WaypointsSetCurveAnimation : MonoBehaviour
 						continue;
 					}
 					// The segment time scales with length relative to the average. For example,
-					// with a 2-unit segment, an average of 4/3 and 1 second between waypoints, the
+					// with a 3-unit segment, an average of 2 and 1 second between waypoints, the
 					// segment takes 1.5 seconds.
 					float num2 = (waypoints[i].position - waypoints[i - 1].position).magnitude / averageWaypointDistance;
 					num2 *= averageTimeBetweenWaypoints;

@@ -141,14 +141,14 @@ public class CurveAnimationTests : EngineTest
         path.CreateAnimationCurves();
         CurveAnimationPosition move = mover.GetComponent<CurveAnimationPosition>();
         Assert.Equal(Vector3.zero, mover.transform.position);
-        // Average distance 6/3 = 2: the 2-unit leg takes 1 s, the 4-unit leg 2 s.
-        Assert.Equal(1f, move.keyframes.GetKeyframeTime(1), 3);
-        Assert.Equal(3f, move.GetAnimationLength(), 3);
+        // Average leg 6/2 = 3: the 2-unit leg takes 2/3 s, the 4-unit leg 4/3 s, 1 s a leg in all.
+        Assert.Equal(2f / 3, move.keyframes.GetKeyframeTime(1), 3);
+        Assert.Equal(2f, move.GetAnimationLength(), 3);
 
         move.AnimateTransform(CurveDirection.forward);
-        EngineHost.StepSeconds(1f);
+        EngineHost.StepSeconds(2f / 3);
         Assert.Equal(2f, mover.transform.position.x, 1);
-        EngineHost.StepSeconds(2.2f);
+        EngineHost.StepSeconds(1.5f);
         Assert.Equal(4f, mover.transform.position.y, 3);
     }
 

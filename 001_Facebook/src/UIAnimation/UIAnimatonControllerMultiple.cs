@@ -66,14 +66,14 @@ public class UIAnimatonControllerMultiple : MonoBehaviour {
 
     public void PlayReverse()
     {
-        // Reverse playback starts only from the fully finished state.
+        // Only a finished timeline restarts from its end; otherwise it turns back from where it is.
         if (anim.timer == 1)
         {
             anim.PlayReverse();
         }
         else
         {
-            anim.Forward();
+            anim.Rewind();
         }
     }
 
