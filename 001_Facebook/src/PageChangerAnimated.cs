@@ -53,8 +53,14 @@ public class PageChangerAnimated : MonoBehaviour {
 
     public void ExitCurrentPage( string newPageName, TransitionAnimation animation ) {
 
-        // Requests during a transition, and for pages the selector lacks, are dropped, not queued.
-        if ( animating || !pageSelector.Contains( newPageName ) ) { return;  }
+        // Requests during a transition are dropped, not queued.
+        if ( animating ) { return;  }
+
+        //Check that the new page exists before the current page exits
+        if(!pageSelector.Contains(newPageName)) {
+            Debug.LogError("Requested page \"" + newPageName + "\" does not exist.");
+            return;
+        }
 
         animating = true;
 
