@@ -86,13 +86,15 @@ public class UIScreens : MonoBehaviour {
 
   private void OnGetFriends(JsonData friendData)
   {
+    // Only an array is read; anything else leaves the last friends as they are.
+    if (friendData == null || !friendData.IsArray) return;
+    urls = new string[friendData.Count];
+    // Filled with nulls up front so downloads finishing in any order can write by index.
+    images = new List<Texture>(new Texture[friendData.Count]);
+    imagesLoaded = 0;
+    facebookFriends = new FacebookFriend[friendData.Count];
     if (friendData != null && friendData.IsArray && friendData.Count > 0)
     {
-      urls = new string[friendData.Count];
-      // Filled with nulls up front so downloads finishing in any order can write by index.
-      images = new List<Texture>(new Texture[friendData.Count]);
-      imagesLoaded = 0;
-      facebookFriends = new FacebookFriend[friendData.Count];
       for (var i = 0; i < friendData.Count; i++)
       {
         Debug.Log(friendData[i]["avatarURL"]);
