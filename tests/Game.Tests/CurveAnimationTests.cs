@@ -53,6 +53,16 @@ public class CurveAnimationTests : EngineTest
         Assert.Equal(10f, anim.transform.localPosition.x, 3);
         anim.SnapToStart();
         Assert.Equal(0f, anim.transform.localPosition.x, 3);
+
+        // Under a moved parent, a pose recorded as the last key comes back where it was recorded.
+        Transform holder = new GameObject("Holder").transform;
+        holder.position = new Vector3(100, 0, 0);
+        anim.transform.parent = holder;
+        anim.transform.localPosition = new Vector3(4, 0, 0);
+        anim.RecordCurrentPosition(1);
+        anim.SnapToStart();
+        anim.SnapToEnd();
+        Assert.Equal(104f, anim.transform.position.x, 3);
     }
 
     [Fact]
@@ -116,6 +126,20 @@ public class CurveAnimationTests : EngineTest
         turn.AnimateTransform(CurveDirection.backward);
         EngineHost.StepSeconds(0.25f);
         Assert.InRange(t.eulerAngles.y, 62f, 73f);
+
+        // Under a turned parent, a recorded local pose snaps back to itself; with applyToLocal
+        // off, keys snap in world space, as they play.
+        Transform holder = new GameObject("Holder").transform;
+        holder.rotation = Quaternion.Euler(0, 30, 0);
+        t.parent = holder;
+        t.localRotation = Quaternion.Euler(0, 20, 0);
+        turn.RecordCurrentRotation(0);
+        turn.SnapToEnd();
+        turn.SnapToStart();
+        Assert.Equal(50f, t.eulerAngles.y, 1);
+        turn.applyToLocal = false;
+        turn.SnapToEnd();
+        Assert.Equal(90f, t.eulerAngles.y, 1);
     }
 
     [Fact]

@@ -113,4 +113,34 @@ public class MenuTests : EngineTest
         Assert.Contains("Option 1 pressed", log.ToString());
         Assert.DoesNotContain("Option 2 pressed", log.ToString());
     }
+
+    [Fact]
+    public void MenusWithoutTheirOptionalPartsStillShowAndTakeTaps()
+    {
+        // A main menu whose buttons do not scroll, and cutscene borders with no gui parent that
+        // slide in at start.
+        EngineHost.SetScreen(800, 480);
+        MenuSceneRefs s = null;
+        CurveAnimationPosition border = null;
+        Transform campaignButton = null;
+        EngineHost.Build(() =>
+        {
+            s = MenuScene.Build();
+            campaignButton = s.Main.scroller.nodes[0];
+            s.Main.scroller = null;
+            GameObject go = new GameObject("Borders");
+            border = go.AddComponent<CurveAnimationPosition>();
+            border.curveAnimations = go.AddComponent<CurveAnimations>();
+            border.keyframes = new KeyframesVector3(new[] { new KeyframeVector3(Vector3.zero, 0), new KeyframeVector3(new Vector3(0, 8, 0), 0.5f) });
+            border.CreateAnimationCurve();
+            CutsceneBorders borders = go.AddComponent<CutsceneBorders>();
+            borders.cats = new CurveAnimationTransform[] { border };
+            borders.displayOnStart = true;
+        });
+        EngineHost.StepSeconds(1f);
+        Assert.Equal(Vector3.zero, border.transform.localPosition);
+
+        Tap(s, campaignButton);
+        Assert.True(MenuSceneRefs.Shown(s.Campaign));
+    }
 }

@@ -58,6 +58,38 @@ public class PageTests : GameSceneTest
         EngineHost.StepSeconds(1.1f);
         Assert.True(shop.activeSelf);
         Assert.Single(completed);
+
+        // Asking for the page already shown, with a slide or with None, leaves it on screen.
+        changer.NewPage(Directions.Left, "Shop");
+        EngineHost.StepSeconds(1.1f);
+        Assert.True(shop.activeSelf);
+        Assert.Equal(Vector2.zero, ((RectTransform)shop.transform).anchoredPosition);
+        changer.NewPage(Directions.None, "Shop");
+        Assert.True(shop.activeSelf);
+    }
+
+    [Fact]
+    public void PageChangerWithNoStartingPageShowsThePageAskedForAtOnce()
+    {
+        GameObject home = null, shop = null;
+        PageChanger changer = null;
+        EngineHost.Build(() =>
+        {
+            RectTransform root = Rect("Pages", null, Vector2.zero, new Vector2(800, 480));
+            home = Rect("Home", root, Vector2.zero, new Vector2(800, 480)).gameObject;
+            shop = Rect("Shop", root, Vector2.zero, new Vector2(800, 480)).gameObject;
+            root.gameObject.AddComponent<PageSelector>().pageList = Pages(home, shop);
+            changer = root.gameObject.AddComponent<PageChanger>();
+        });
+        EngineHost.Step();
+        Assert.False(home.activeSelf);
+
+        changer.NewPage(Directions.None, "Home");
+        Assert.True(home.activeSelf);
+        changer.NewPage(Directions.Left, "Shop");
+        EngineHost.StepSeconds(1.1f);
+        Assert.False(home.activeSelf);
+        Assert.Equal(Vector2.zero, ((RectTransform)shop.transform).anchoredPosition);
     }
 
     // A page prefab that enters and leaves with a PageTransitionAnimax (fading in and out) or a
@@ -65,11 +97,14 @@ public class PageTests : GameSceneTest
     static GameObject AnimatedPage(string name, string next, bool animax)
     {
         GameObject page = Rect(name, null, Vector2.zero, new Vector2(800, 480)).gameObject;
+        GameObject buttonObject = Obj("Button", page.transform);
         if (animax)
         {
             PageTransitionAnimax t = page.AddComponent<PageTransitionAnimax>();
             t.entranceAnimation = UIAnimationTests.Timeline(page, 0.5f, UIAnimationTests.Animator(page, Vector3.zero, Vector3.zero, 0, 1));
-            t.exitAnimation = UIAnimationTests.Timeline(page, 0.5f, UIAnimationTests.Animator(page, Vector3.zero, Vector3.zero, 1, 0));
+            // The exit also drops the button 100 down; the entrance leaves the button alone.
+            t.exitAnimation = UIAnimationTests.Timeline(page, 0.5f, UIAnimationTests.Animator(page, Vector3.zero, Vector3.zero, 1, 0),
+                UIAnimationTests.Animator(buttonObject, Vector3.zero, new Vector3(0, -100, 0), 1, 1));
         }
         else
         {
@@ -77,7 +112,7 @@ public class PageTests : GameSceneTest
             t.entranceAnimation = Clip("Enter", 0.5f);
             t.exitAnimation = Clip("Exit", 0.5f);
         }
-        PageSwapperAnimated button = Obj("Button", page.transform).AddComponent<PageSwapperAnimated>();
+        PageSwapperAnimated button = buttonObject.AddComponent<PageSwapperAnimated>();
         button.newPageName = next;
         EngineHost.MakePrefab(page);
         return page;
@@ -123,6 +158,15 @@ public class PageTests : GameSceneTest
             Assert.True(shop.GetComponent<CanvasGroup>().alpha < 0.5f);
             EngineHost.StepSeconds(0.6f);
             Assert.Equal(1f, shop.GetComponent<CanvasGroup>().alpha);
+
+            // Back to the start after the exit has played: the exit's pose is undone too.
+            Transform shopButton = shop.transform.GetComponentInChildren<PageSwapperAnimated>().transform;
+            PageTransitionAnimax transition = shop.GetComponent<PageTransitionAnimax>();
+            transition.ExitAnimation();
+            EngineHost.StepSeconds(0.6f);
+            Assert.Equal(new Vector3(0, -100, 0), shopButton.localPosition);
+            transition.Animate(TransitionAnimation.Start);
+            Assert.Equal(Vector3.zero, shopButton.localPosition);
         }
         else
         {
@@ -231,13 +275,24 @@ public class PageTests : GameSceneTest
         Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
     }
 
+    // A SuperButton that keeps the last selection state it was told to show.
+    class LookingSuperButton : SuperButton
+    {
+        public string look;
+
+        protected override void DoStateTransition(SelectionState state, bool instant)
+        {
+            look = state.ToString();
+        }
+    }
+
     [Fact]
     public void SuperButtonFiresHoldOnceAndSwallowsThatRelease()
     {
-        SuperButton button = null;
+        LookingSuperButton button = null;
         EngineHost.Build(() =>
         {
-            button = Obj("Hold").AddComponent<SuperButton>();
+            button = Obj("Hold").AddComponent<LookingSuperButton>();
             button.holdDuration = 0.5f;
         });
         List<string> seen = new List<string>();
@@ -253,8 +308,15 @@ public class PageTests : GameSceneTest
         Assert.InRange(button.holdVal, 0.45f, 0.6f);
         EngineHost.StepSeconds(0.3f);
         button.OnPointerUp(left);
+        Assert.Equal("Normal", button.look);     // the swallowed release still ends the pressed look
         button.OnPointerDown(left);
         button.OnPointerUp(left);
         Assert.Equal(new[] { "down", "hold", "down", "up" }, seen);
+
+        // The hold is timed in real time, so it fires while the game is paused.
+        Time.timeScale = 0;
+        button.OnPointerDown(left);
+        EngineHost.StepSeconds(0.55f);
+        Assert.Equal(new[] { "down", "hold", "down", "up", "down", "hold" }, seen);
     }
 }

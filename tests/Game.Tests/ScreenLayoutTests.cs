@@ -75,6 +75,11 @@ public class ScreenLayoutTests : EngineTest
         place.screenAlignment = new ScreenAlignment(HorizontalAlignment.left, VerticalAlignment.bottom);
         place.PlaceOnScreen();
         Assert.Equal(new Vector3(0.5f, 1, 0), place.transform.position);
+
+        // An axis left at none keeps its height; only x goes to the frame's right edge.
+        place.screenAlignment = new ScreenAlignment(HorizontalAlignment.right, VerticalAlignment.none);
+        place.PlaceOnScreen();
+        Assert.Equal(new Vector3(4.5f, 1, 0), place.transform.position);
     }
 
     static float Alpha(Component c)

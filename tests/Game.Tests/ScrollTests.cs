@@ -129,6 +129,22 @@ public class ScrollTests : EngineTest
         EngineHost.StepSeconds(2f);
         Assert.Equal(0f, scroller.anchor.localPosition.x, 3);
         Assert.Equal(ScrollerState.awaitingInput, scroller.GetState());
+
+        // On the unscaled clock, a fling let go as the game pauses glides, slows and comes to rest
+        // short of the end; pulled past the first node while paused, it goes back to it.
+        EngineHost.Build(() => new GameObject("Clock").AddComponent<TimescaleIndependent>());
+        scroller.isTimescaleIndependent = true;
+        Press(700, 650, 0f);
+        Time.timeScale = 0f;
+        Lift();
+        EngineHost.StepSeconds(3f);
+        Assert.Equal(ScrollerState.awaitingInput, scroller.GetState());
+        Assert.InRange(scroller.anchor.localPosition.x, -7f, -3f);
+        Press(500, 800, 0.5f);
+        Lift();
+        EngineHost.StepSeconds(2f);
+        Assert.Equal(0f, scroller.anchor.localPosition.x, 3);
+        Assert.Equal(ScrollerState.awaitingInput, scroller.GetState());
     }
 
     [Fact]

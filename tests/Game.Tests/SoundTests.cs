@@ -28,6 +28,12 @@ public class SoundTests : GameSceneTest
         Assert.False(wings.isPlaying);
         game.State.TriggerPausedEvent(false);
         Assert.True(wings.isPlaying);
+
+        // The mute toggle flips the state, and the listener and the wings follow the new state.
+        SoundManager.Instance.ToggleMute();
+        Assert.Equal(!muted, SoundManager.Instance.IsMuted());
+        Assert.Equal(muted, SoundManager.Instance.audioListener.enabled);
+        Assert.Equal(muted, wings.enabled);
     }
 
     static string Playing()

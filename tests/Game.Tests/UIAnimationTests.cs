@@ -69,6 +69,13 @@ public class UIAnimationTests : EngineTest
         EngineHost.StepSeconds(1.1f);
         Assert.Equal(Vector3.zero, a.transform.localPosition);
         Assert.Equal(0f, a.GetComponent<CanvasGroup>().alpha);
+
+        // Reversed half-way, it turns back from where it is.
+        timeline.Play();
+        EngineHost.StepSeconds(1f);
+        timeline.PlayReverse();
+        EngineHost.StepSeconds(0.5f);
+        Assert.InRange(a.transform.localPosition.x, 24f, 26f);
     }
 
     [Fact]
@@ -157,14 +164,17 @@ public class UIAnimationTests : EngineTest
         GameObject target = null;
         EngineHost.Build(() =>
         {
-            target = Obj("Target", null, new Vector3(1, 2, 3));
+            // Under a parent turned 30 degrees, so local and world rotations differ.
+            Transform parent = Obj("Parent").transform;
+            parent.eulerAngles = new Vector3(0, 0, 30);
+            target = Obj("Target", parent, new Vector3(1, 2, 3));
             target.AddComponent<CanvasGroup>();
         });
         UIAnimationData data = new UIAnimationData
         {
-            target = target, curve = Linear(), ignoreScale = false, ignoreAlpha = false,
+            target = target, curve = Linear(), ignoreScale = false, ignoreAlpha = false, ignoreRotation = false,
             animatedPosition = new StartEndVector3(Vector3.zero), animatedScale = new StartEndVector3(Vector3.one) { end = new Vector3(3, 3, 3) },
-            animatedAlpha = new StartEndfloat(1, 0)
+            animatedAlpha = new StartEndfloat(1, 0), animatedRotation = new StartEndVector3(Vector3.zero) { end = new Vector3(0, 0, 90) }
         };
         data.Animate(0.5f);
         Assert.Equal(Vector3.one, target.transform.localScale);
@@ -174,5 +184,6 @@ public class UIAnimationTests : EngineTest
         Assert.Equal(new Vector3(2, 2, 2), target.transform.localScale);
         Assert.Equal(0.5f, target.GetComponent<CanvasGroup>().alpha);
         Assert.Equal(new Vector3(1, 2, 3), target.transform.localPosition);
+        Assert.InRange(target.transform.localEulerAngles.z, 44.9f, 45.1f);   // rotationType Local
     }
 }

@@ -138,7 +138,7 @@ public class WidgetTests : GameSceneTest
     public void ObjectOverlayFollowsItsTargetOnScreenAndGoesWhenItIsLost()
     {
         EngineHost.SetScreen(800, 480);
-        ObjectOverlay overlay = null;
+        ObjectOverlay overlay = null, rear = null;
         GameObject target = null;
         EngineHost.Build(() =>
         {
@@ -149,6 +149,9 @@ public class WidgetTests : GameSceneTest
             overlay = Rect("Marker", canvas, Vector2.zero, new Vector2(20, 20)).gameObject.AddComponent<ObjectOverlay>();
             overlay.target = target;
             overlay.DestroyOnLostTarget = true;
+            // A target 20 behind the camera: its mirrored screen point falls inside the canvas.
+            rear = Rect("RearMarker", canvas, Vector2.zero, new Vector2(20, 20)).gameObject.AddComponent<ObjectOverlay>();
+            rear.target = Obj("Behind", null, new Vector3(0, 5, -30));
         });
         List<string> seen = new List<string>();
         overlay.OnTrackingFound.AddListener(() => seen.Add("found"));
@@ -156,6 +159,7 @@ public class WidgetTests : GameSceneTest
         target.transform.position = new Vector3(0, 0, 10);
         EngineHost.Step(2);
         Assert.Equal(new[] { "found" }, seen);
+        Assert.Equal(ObjectOverlay.TrackingStates.Lost, rear.TrackingState);
 
         target.transform.position = new Vector3(0, -5, 10);    // 5 of the 11.5 units below the centre at 20 away
         EngineHost.Step();
