@@ -8,6 +8,10 @@ public class CameraTests : GameSceneTest
     public void GameCameraFollowsTheCartAndLooksAheadAlongTheTrack()
     {
         GameSceneRefs s = Scene();
+        // At start the station puts the camera on its intro pose.
+        Transform intro = StartBlock.inst.GetCameraTransform();
+        Assert.Equal(intro.position, s.Camera.transform.position);
+        Assert.Equal(intro.rotation, s.Camera.transform.rotation);
         EngineHost.StepSeconds(4f);
         Assert.True(s.Camera.enabled);
 

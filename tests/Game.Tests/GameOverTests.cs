@@ -52,6 +52,34 @@ public class GameOverTests : GameSceneTest
     }
 
     [Fact]
+    public void TwoQuickCrashesGiveTheCartItsSpeedBackOnceThePlayerIsOnIt()
+    {
+        // The player's crash visuals: thrown off the cart, slowed, then back on it.
+        PlayerCrashed body = null;
+        Scene(setup: g =>
+        {
+            GameObject go = Obj("CrashBody", g.Demon.transform);
+            go.AddComponent<Animator>();
+            body = go.AddComponent<PlayerCrashed>();
+            Set(body, "crashParticle", Obj("Sparks", go.transform).AddComponent<ParticleSystem>());
+        });
+        Assert.True(RunUntil(() => game.Cart.enabled, 5));
+        int crashes = 0;
+        game.Demon.Crashed += () => crashes++;
+        DodgeObject wall = null;
+        EngineHost.Build(() => wall = Obj("Wall").AddComponent<DodgeObject>());
+        game.Demon.AvoidObject(wall);
+        EngineHost.StepSeconds(0.3f);
+        Assert.Equal(4.8f, game.Cart.Speed);
+        game.Demon.AvoidObject(wall);
+        // Back on the cart (before the difficulty loop resends its speed, 5 s after the crash),
+        // the cart has the speed it had before the first crash.
+        Assert.True(RunUntil(() => body.transform.parent == game.Demon.transform && body.transform.localPosition == Vector3.zero, 5));
+        Assert.Equal(5f, game.Cart.Speed);
+        Assert.Equal(2, crashes);
+    }
+
+    [Fact]
     public void SpeedRisesEachIntervalAndHoldsAfterACrash()
     {
         Scene(setup: g => g.Difficulty.SpeedIncreaseInterval = 1);
@@ -106,5 +134,26 @@ public class GameOverTests : GameSceneTest
         Assert.False(DemonControl.UsingPowerUp);
         Assert.Equal(0, crashes);
         Assert.Equal(3, game.Shields.Shield);
+    }
+
+    [Fact]
+    public void AnOverrideBoostRunsItsWholeDistanceEachTimeItIsEnabled()
+    {
+        // A boost object the scene turns on: each enable boosts to 20 for 90 units.
+        PowerUpOverride boost = null;
+        Scene(setup: g => { boost = Obj("PowerUpOverride").AddComponent<PowerUpOverride>(); boost.enabled = false; });
+        bool exited = false;
+        game.State.Event_ExitStation += () => exited = true;
+        Assert.True(RunUntil(() => exited, 8));
+        for (int i = 0; i < 2; i++)
+        {
+            float start = GameStatistics.currentDistance;
+            boost.enabled = true;
+            Assert.Equal(20f, game.Cart.Speed);
+            Assert.True(RunUntil(() => !DemonControl.UsingPowerUp, 6));
+            Assert.InRange(GameStatistics.currentDistance - start, 90f, 95f);
+            Assert.Equal(5f, game.Cart.Speed);
+            boost.enabled = false;
+        }
     }
 }

@@ -57,6 +57,24 @@ public class TrackTests : GameSceneTest
         Assert.NotEqual("Space", game.WorldAtCart());
     }
 
+    [Fact]
+    public void WithNoOtherWorldToChangeToTheRunStaysInSpace()
+    {
+        // A game with only the Space world: each world change finds no other and keeps Space.
+        Scene(setup: g =>
+        {
+            g.Shields.Shield = 100;
+            g.Track.FireTrackSections = new TrackBlock[0];
+            g.Track.IceTrackSections = new TrackBlock[0];
+        });
+        TrackManagement track = game.Track;
+        game.Cart.Speed = 30;
+        EngineHost.StepSeconds(25);
+        Assert.True(track.TotalTraveled > 500);
+        Assert.All(track.LiveBlocks, b => Assert.Contains(track.SpaceTrackSections, tb => tb.BlockInstances.Contains(b)));
+        Assert.Equal("Space", game.WorldAtCart());
+    }
+
     [Theory]
     [InlineData(true, "Space")]
     [InlineData(false, "Tutorial")]
@@ -67,6 +85,17 @@ public class TrackTests : GameSceneTest
         Assert.Equal(TrackBlock.WorldType.Start, placed[0].world);
         Assert.Equal(second, placed[1].world.ToString());
         Assert.DoesNotContain(placed.Skip(2), tb => tb.world == TrackBlock.WorldType.Tutorial || tb.world == TrackBlock.WorldType.Start);
+    }
+
+    [Fact]
+    public void WithTwoIntroSectionsAStationStillComesFirst()
+    {
+        // A second station variant among the intro sections.
+        Scene(play: false, setup: g => g.Track.IntroTrackSections = new[] { g.Track.IntroTrackSections[0],
+            new TrackBlock { Name = "Station B", world = TrackBlock.WorldType.Start, BlockPrefab = g.Track.IntroTrackSections[0].BlockPrefab } });
+        TrackManagement track = game.Track;
+        Assert.Contains(track.IntroTrackSections, tb => tb.BlockInstances.Contains(track.LiveBlocks[0]));
+        Assert.True(track.CurrentTrackTotalLength >= 500);
     }
 
     [Fact]
