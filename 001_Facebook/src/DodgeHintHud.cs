@@ -90,10 +90,10 @@ public class DodgeHintHud : MonoBehaviour {
 		for(int i = 0;  i < groupedMoves.Count; i++) {
 			//set gameobject between ArrowTransform or ArrowTransformDouble
 			if(groupedMoves[i].magnitude > 1) {
-				CurrentDisplayArrows[i] = (Transform)Instantiate(ArrowTransformDouble, Vector3.zero, Quaternion.identity);
+				CurrentDisplayArrows[i] = Instantiate(ArrowTransformDouble, Vector3.zero, Quaternion.identity);
 			}
 			else {
-				CurrentDisplayArrows[i] = (Transform)Instantiate(ArrowTransform, Vector3.zero, Quaternion.identity);
+				CurrentDisplayArrows[i] = Instantiate(ArrowTransform, Vector3.zero, Quaternion.identity);
 			}
 			
 			CurrentDisplayArrows[i].parent = transform.parent;

@@ -48,8 +48,7 @@ public class EndLevelMenu : MonoBehaviour {
 
 	IEnumerator DisplayDemonStone(int demonStoneID)
 	{
-		// The stone prefab is cast to Transform, so GetStonePrefab has to return a Transform.
-		var demonStone = Instantiate(DemonStoneAchievementsControl.inst.GetStonePrefab(demonStoneID), demonStoneParent.position, Quaternion.identity) as Transform;
+		var demonStone = Instantiate(DemonStoneAchievementsControl.inst.GetStonePrefab(demonStoneID), demonStoneParent.position, Quaternion.identity);
 		demonStone.parent = demonStoneParent;
 		demonStone.localPosition = Vector3.zero;
 		demonStone.localScale *= 0.5f;
