@@ -24,20 +24,20 @@ public class ARCheevos : MonoBehaviour
 		if (trackableName.Contains("Portal")){
 				int lastindex = trackableName.Length-1;
 				// Keeps only the final character, so "Portal7" gives "7".
-				string remove= trackableName.Remove(0,lastindex);
-				int returnvalue = int.Parse (remove);
-				Debug.Log("Scanned Portal Number: " + returnvalue);
+				string portalNumberText= trackableName.Remove(0,lastindex);
+				int portalNumber = int.Parse (portalNumberText);
+				Debug.Log("Scanned Portal Number: " + portalNumber);
 
 				// The achievement index is the portal number minus one; portals already unlocked
 				// are ignored.
-				if (achievementsControl.HasAchieved (0,returnvalue-1)){
+				if (achievementsControl.HasAchieved (0,portalNumber-1)){
 					return;
 				} else {
-					achievementsControl.SetAchievementComplete(0,returnvalue-1);
+					achievementsControl.SetAchievementComplete(0,portalNumber-1);
 
-					achievementPopup.SetAchievement(achievementsControl.GetIconSprite(0), achievementsControl.GetTitle(0,returnvalue-1), achievementsControl.GetDescription(0,returnvalue-1),Level, true);
+					achievementPopup.SetAchievement(achievementsControl.GetIconSprite(0), achievementsControl.GetTitle(0,portalNumber-1), achievementsControl.GetDescription(0,portalNumber-1),Level, true);
 
-					Debug.Log("Triggered achievement popup for Portal" + returnvalue);
+					Debug.Log("Triggered achievement popup for Portal" + portalNumber);
 					// Level counts unlocks and is saved, so the next popup gets the next value.
 					Level=Level+1;
 					PlayerPrefs.SetInt("Portalprogress",Level);
