@@ -31,7 +31,7 @@ public class EndLevelMenu : MonoBehaviour {
     {
 		ScreenTransition.inst.FadeIn(2.5f);
 		// A negative id means no achievement for this distance.
-		int demonStoneID = DemonStoneAchievementsControl.inst.GetAchievementForScore(0, Mathf.FloorToInt(GameStatistics.currentDistance));
+		int demonStoneID = DemonStoneAchievementsControl.inst.GetAchievementForScore((int)DemonStoneAchievementType.distance, Mathf.FloorToInt(GameStatistics.currentDistance));
 		if (demonStoneID > -1)
 			StartCoroutine(DisplayDemonStone(demonStoneID));
         yield return new WaitForSeconds(3);
