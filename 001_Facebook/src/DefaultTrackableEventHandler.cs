@@ -51,13 +51,13 @@ public class DefaultTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 
     private void SetChildrenEnabled(bool enable)
     {
-        foreach (Renderer component in GetComponentsInChildren<Renderer>())
+        foreach (Renderer childRenderer in GetComponentsInChildren<Renderer>())
         {
-            component.enabled = enable;
+            childRenderer.enabled = enable;
         }
-        foreach (Collider component in GetComponentsInChildren<Collider>())
+        foreach (Collider childCollider in GetComponentsInChildren<Collider>())
         {
-            component.enabled = enable;
+            childCollider.enabled = enable;
         }
     }
 }
