@@ -54,8 +54,7 @@ public class AutoGridLayout : GridLayoutGroup
         float cHeight = rectTransform.rect.height - ((rowCount - 1) * spacing.y + (padding.top + padding.bottom));
         float cWidth = rectTransform.rect.width - ((columnCount - 1) * spacing.x + (padding.right + padding.left));
 
-        var cSize = new Vector2(cWidth / columnCount, cHeight / rowCount);
-        cellSize = cSize;
+        cellSize = new Vector2(cWidth / columnCount, cHeight / rowCount);
 
 
     }
