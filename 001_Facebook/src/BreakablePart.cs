@@ -7,7 +7,7 @@ public class BreakablePart : MonoBehaviour
 {
     Vector3 startPosition;
     Quaternion startRotation;
-    Rigidbody ridge;
+    Rigidbody rigidBody;
     Transform startParent;
     float breakTime;
     float totalBreakTime;
@@ -19,9 +19,9 @@ public class BreakablePart : MonoBehaviour
     {
         // The Rigidbody starts kinematic and without gravity, so the piece rides with the cart
         // until Break is called.
-        ridge = gameObject.AddComponent<Rigidbody>();
-        ridge.useGravity = false;
-        ridge.isKinematic = true;
+        rigidBody = gameObject.AddComponent<Rigidbody>();
+        rigidBody.useGravity = false;
+        rigidBody.isKinematic = true;
         enabled = false;
         startPosition = transform.localPosition;
         startRotation = transform.localRotation;
@@ -32,12 +32,12 @@ public class BreakablePart : MonoBehaviour
     {
         breakTime = 0;
         totalBreakTime = 2f;
-        ridge.isKinematic = false;
+        rigidBody.isKinematic = false;
         // The launch direction is random plus a bias up and backward in the parent's frame,
         // normalised and then scaled to speed 10.
-        ridge.velocity = (Random.insideUnitSphere + transform.parent.InverseTransformDirection(new Vector3(0, 0.5f, -1f))).normalized;
-        ridge.velocity *= 10;
-        ridge.angularVelocity = Random.insideUnitSphere * 10;
+        rigidBody.velocity = (Random.insideUnitSphere + transform.parent.InverseTransformDirection(new Vector3(0, 0.5f, -1f))).normalized;
+        rigidBody.velocity *= 10;
+        rigidBody.angularVelocity = Random.insideUnitSphere * 10;
         enabled = true;
     }
 
@@ -48,10 +48,10 @@ public class BreakablePart : MonoBehaviour
         // A fatal break sets a huge duration and Dead, so the piece never reaches the reassembly
         // branch.
         totalBreakTime = 9999999f;
-        ridge.isKinematic = false;
-        ridge.velocity = (Random.insideUnitSphere + transform.parent.InverseTransformDirection(new Vector3(0, 0.5f, -1f))).normalized;
-        ridge.velocity *= 10;
-        ridge.angularVelocity = Random.insideUnitSphere * 10;
+        rigidBody.isKinematic = false;
+        rigidBody.velocity = (Random.insideUnitSphere + transform.parent.InverseTransformDirection(new Vector3(0, 0.5f, -1f))).normalized;
+        rigidBody.velocity *= 10;
+        rigidBody.angularVelocity = Random.insideUnitSphere * 10;
         enabled = true;
     }
 
@@ -62,7 +62,7 @@ public class BreakablePart : MonoBehaviour
         // the second half lerps the piece home.
         if (breakTime < totalBreakTime * ScatterTime)
         {
-            ridge.isKinematic = false;
+            rigidBody.isKinematic = false;
             transform.parent = null;
         }
         else if (!Dead)
@@ -73,7 +73,7 @@ public class BreakablePart : MonoBehaviour
             float d = (breakTime - totalBreakTime * ScatterTime) / (totalBreakTime - totalBreakTime * ScatterTime);
             transform.localPosition = Vector3.Lerp(transform.localPosition, startPosition, d);
             transform.localRotation = Quaternion.Slerp(transform.localRotation, startRotation, d);
-            ridge.isKinematic = true;
+            rigidBody.isKinematic = true;
         }
 
         // An exact reset at the end removes whatever drift the lerp leaves behind.
