@@ -18,12 +18,12 @@ public class CylinderCounter : MonoBehaviour {
         SetValue(6);
     }
 
-    public void SetValue(int v)
+    public void SetValue(int digit)
     {
-        if (CurrentValue != v)
+        if (CurrentValue != digit)
         {
             // Each digit is a tenth of the texture: 0 maps to offset 1, 6 to 0.4.
-            TargetOffset = 1 - (0.1f * v);
+            TargetOffset = 1 - (0.1f * digit);
             enabled = true;
         }
     }
