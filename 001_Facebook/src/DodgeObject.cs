@@ -134,14 +134,14 @@ public class DodgeObject : MonoBehaviour
 	}
 	
 	public void DisplayDirection(bool[] avoidGrid) {
-		int int_avoidGrid = 0;
+		int indexSum = 0;
 		
 		int counter = 0;
 		
 		for (int i = 0; i < avoidGrid.Length; i++) {
 			if(avoidGrid[i]) {
 				// The sum and the count are worked out but not used.
-				int_avoidGrid = int_avoidGrid + i;
+				indexSum = indexSum + i;
 				counter = counter + 1;
 			}
 		}
