@@ -1,8 +1,7 @@
 namespace Facebook.Unity
 {
     /// <summary>
-    /// Parameter names for app events, declared in the Facebook.Unity namespace so callers reach
-    /// them like SDK types. Each value carries the fb_ prefix.
+    /// Parameter names for app events. Each value carries the fb_ prefix.
     /// </summary>
     public static class AppEventParameterName
     {
