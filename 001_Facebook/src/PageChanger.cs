@@ -241,14 +241,13 @@ public class PageChanger : MonoBehaviour {
     public GameObject CreateComponent( GameObject prefab, Transform parent, Vector3 position ) {
 
         //Reset properties
-        GameObject temp = prefab;
-        temp.SetActive( true );
-        temp.transform.SetParent( parent, false );
-        temp.transform.localScale = Vector3.one;
+        prefab.SetActive( true );
+        prefab.transform.SetParent( parent, false );
+        prefab.transform.localScale = Vector3.one;
         // Sets localPosition and not anchoredPosition; the callers then set anchoredPosition.
-        temp.transform.localPosition = position;
+        prefab.transform.localPosition = position;
 
 
-        return temp;
+        return prefab;
     }
 }
