@@ -67,25 +67,25 @@ public class PageChangerAnimated : MonoBehaviour {
         nextPageName = newPageName;
         nextPageAnimation = animation;
 
-        PageTransitionAnimax pa = currentPage.GetComponent<PageTransitionAnimax>();
-        PageTransitionAnimation pa1 = currentPage.GetComponent<PageTransitionAnimation>();
+        PageTransitionAnimax transitionAnimax = currentPage.GetComponent<PageTransitionAnimax>();
+        PageTransitionAnimation transitionAnimation = currentPage.GetComponent<PageTransitionAnimation>();
 
         // This return comes after animating is set, and duration is never set here, so the next
         // Update goes straight to NewPage with the requested page.
-        if(!pa && !pa1) {
+        if(!transitionAnimax && !transitionAnimation) {
             Debug.LogWarning("Could not find an animation component on created page. Creating Page with no animation Please add 'PageTransitionAnimax' or 'PageTransitionAnimation'.");
             return;
         }
 
-        if(pa) {
-            pa.ExitAnimation();
+        if(transitionAnimax) {
+            transitionAnimax.ExitAnimation();
             // The wait equals the exit animation's length; only then does Update build the next
             // page.
-            duration = pa.exitAnimation.anim.duration;
-        } else if( pa1 ) {
+            duration = transitionAnimax.exitAnimation.anim.duration;
+        } else if( transitionAnimation ) {
 
-            pa1.ExitAnimation();
-            duration = pa1.anim.clip.length;
+            transitionAnimation.ExitAnimation();
+            duration = transitionAnimation.anim.clip.length;
         }
     }
 
@@ -103,18 +103,18 @@ public class PageChangerAnimated : MonoBehaviour {
         // Centres the page in the changer whatever offset its prefab had.
         currentPageRT.anchoredPosition = Vector3.zero;
 
-        PageTransitionAnimax pa = currentPage.GetComponent<PageTransitionAnimax>();
-        PageTransitionAnimation pa1 = currentPage.GetComponent<PageTransitionAnimation>();
+        PageTransitionAnimax transitionAnimax = currentPage.GetComponent<PageTransitionAnimax>();
+        PageTransitionAnimation transitionAnimation = currentPage.GetComponent<PageTransitionAnimation>();
 
-        if(!pa && !pa1){
+        if(!transitionAnimax && !transitionAnimation){
             Debug.LogWarning("Could not find an animation component on created page \"" + currentPage.name + "\". Please add 'PageTransitionAnimax' or 'PageTransitionAnimation'.");
             return;
         }
 
-        if(pa) {
-            pa.Animate( animation );
-        }else if( pa1 ) {
-            pa1.Animate(animation);
+        if(transitionAnimax) {
+            transitionAnimax.Animate( animation );
+        }else if( transitionAnimation ) {
+            transitionAnimation.Animate(animation);
         }
     }
 
