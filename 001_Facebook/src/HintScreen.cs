@@ -22,11 +22,11 @@ public class HintScreen : MonoBehaviour
     /// </summary>
     public static void UpdateScreens(List<Vector2> GroupedMoves)
     {
-        foreach (HintScreen i in ActiveScreens)
+        foreach (HintScreen screen in ActiveScreens)
         {
-            if (i.gameObject.activeInHierarchy)
+            if (screen.gameObject.activeInHierarchy)
             {
-                i.DisplayMoves(GroupedMoves);
+                screen.DisplayMoves(GroupedMoves);
             }
         }
     }
@@ -40,9 +40,9 @@ public class HintScreen : MonoBehaviour
     {
         // Arrows from the previous call are destroyed first so repeated calls never stack arrows
         // on top of each other.
-        foreach (Transform transform in CurrentDisplayArrows)
+        foreach (Transform arrow in CurrentDisplayArrows)
         {
-            Destroy(transform.gameObject);
+            Destroy(arrow.gameObject);
         }
         CurrentDisplayArrows = new Transform[0];
         TrackSection[] curTracks = transform.parent.GetComponentsInChildren<TrackSection>();
@@ -63,11 +63,11 @@ public class HintScreen : MonoBehaviour
             // uses the double arrow prefab.
             if (groupedMoves[i].magnitude > 1.0f)
             {
-                CurrentDisplayArrows[i] = (Transform)Instantiate(ArrowTransformDouble, transform.position, Quaternion.identity);
+                CurrentDisplayArrows[i] = Instantiate(ArrowTransformDouble, transform.position, Quaternion.identity);
             }
             else
             {
-                CurrentDisplayArrows[i] = (Transform)Instantiate(ArrowTransform, transform.position, Quaternion.identity);
+                CurrentDisplayArrows[i] = Instantiate(ArrowTransform, transform.position, Quaternion.identity);
             }
 
             CurrentDisplayArrows[i].parent = transform;
