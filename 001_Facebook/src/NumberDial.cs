@@ -24,7 +24,7 @@ public class NumberDial : MonoBehaviour {
         Wheel.parent = null;
         for (int i = 1; i < Digits; i++)
         {
-            newWheel = (Transform)Instantiate(Wheel, 
+            newWheel = Instantiate(Wheel, 
                 Wheel.position + new Vector3(-i * WheelSpacing, 0, 0),
                 Wheel.rotation);
             CC[i] = newWheel.GetComponent<CylinderCounter>();
@@ -38,9 +38,9 @@ public class NumberDial : MonoBehaviour {
         UpdateDial(0);
     }
 
-    public void UpdateDistance(float f)
+    public void UpdateDistance(float distanceMoved)
     {
-        Distance += f;
+        Distance += distanceMoved;
         UpdateDial(Mathf.FloorToInt(Distance));
     }
 
