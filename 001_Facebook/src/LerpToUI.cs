@@ -63,7 +63,7 @@ public class LerpToUI : MonoBehaviour{
         directPoint = Vector2.Lerp( startPoint, target, lerpCurve.Evaluate( time ));
 
         //Lerp between direct and trajectory positions
-        myRect.localPosition = (Vector3)Vector2.Lerp( trajectoryPoint, directPoint, time );
+        myRect.localPosition = Vector2.Lerp( trajectoryPoint, directPoint, time );
         // Only the x of sizeDelta is read as the start size, so non-square elements end up square
         // while they shrink or grow.
         myRect.sizeDelta = Vector2.one * Mathf.Lerp( startSize, targetScale, time );
