@@ -98,7 +98,7 @@ public class GameCamera : MonoBehaviour
     {
         // Path steps are added one by one to the integer grid position; fractional components are
         // truncated.
-        List<Vector2> shortestPath = DO.ShortistPathFrom((Vector2)new Vector3(HPosition, VPosition));
+        List<Vector2> shortestPath = DO.ShortistPathFrom(new Vector2(HPosition, VPosition));
         foreach (Vector2 v in shortestPath)
         {
             HPosition += (int)v.x;
