@@ -68,12 +68,12 @@ public class LifeBar : MonoBehaviour {
     /// </summary>
     Transform[] LifeIcons(int life)
     {
-        Transform[] r = new Transform[2];
+        Transform[] icons = new Transform[2];
         if (LifeBlobs.Length > life * 2 + 1 && life >= 0)
         {
-            r[0] = LifeBlobs[life*2];
-            r[1] = LifeBlobs[life*2 + 1];
-            return r;
+            icons[0] = LifeBlobs[life*2];
+            icons[1] = LifeBlobs[life*2 + 1];
+            return icons;
         }
         else
         {
@@ -87,10 +87,10 @@ public class LifeBar : MonoBehaviour {
 		if(LifeOutAnim < 1)
         {
             LifeOutAnim += Time.deltaTime * 2;
-            Transform[] ts = LifeIcons(lives);
-            if (ts != null)
+            Transform[] icons = LifeIcons(lives);
+            if (icons != null)
             {
-                foreach(Transform t in ts)
+                foreach(Transform t in icons)
                 {
                     t.localScale = lifeBlobSize * LifeDisapear.Evaluate(LifeOutAnim);
                     // Only y and z are scaled by the curve, so the width stays fixed.
