@@ -47,7 +47,7 @@ public class GameCameraDuck : MonoBehaviour
 			// Lerp only approaches the target. Past 0.7 it snaps to 0.72 and ends, and ducking
 			// toward 0 runs until the next call.
 			if (GameCamera.inst.CamOffsetY > 0.7f && target == m_OriginalYPos) {	
-				GameCamera.inst.CamOffsetY = 0.72f;
+				GameCamera.inst.CamOffsetY = m_OriginalYPos;
 				break;
 			}
 
