@@ -17,14 +17,14 @@ public class GameLevelLoader : MonoBehaviour {
     /// <summary>
     /// Starts the backdrop fade from its lowest alpha, then loads after a half-second delay.
     /// </summary>
-    public void LoadLevel(int i)
+    public void LoadLevel(int buildIndex)
     {
 		mctBackdrop.SnapToLowestAlphaColor();
 		mctBackdrop.TransitionToHighestAlphaColor();
-        StartCoroutine(LoadNextLevel(i));
+        StartCoroutine(LoadNextLevel(buildIndex));
     }
 
-    IEnumerator LoadNextLevel(int i)
+    IEnumerator LoadNextLevel(int buildIndex)
     {
 		// Waits in real time so the delay still passes while the time scale is zero.
 		float start = Time.realtimeSinceStartup;
@@ -33,7 +33,7 @@ public class GameLevelLoader : MonoBehaviour {
 			yield return null;
 		}
 		GetComponent<Camera>().enabled = true;
-        async = Application.LoadLevelAsync(i);
+        async = Application.LoadLevelAsync(buildIndex);
         yield return async;
     }
 }
