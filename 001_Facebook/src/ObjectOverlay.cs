@@ -45,7 +45,7 @@ public class ObjectOverlay : MonoBehaviour {
     private TrackingStates _trackingState = TrackingStates.None;
 
     private RectTransform rectTransform;
-    private Vector2 worldPos, canvasPos;
+    private Vector2 screenPos, canvasPos;
     private RectTransform parentRect;
     private Camera AscociatedCamera;
 
@@ -72,7 +72,7 @@ public class ObjectOverlay : MonoBehaviour {
 
         //Convert; behind the camera (negative z) the screen point is mirrored
         Vector3 screenPoint = Camera.main.WorldToScreenPoint(target.transform.position);
-        worldPos = screenPoint;
+        screenPos = screenPoint;
 
         /* Bool explanation.
          * We want the object to be tracked when it is in front of the camera and:
@@ -82,11 +82,11 @@ public class ObjectOverlay : MonoBehaviour {
          * the boundaries.
          */
 
-        if (screenPoint.z > 0 && (GlobalTracking || RectTransformUtility.RectangleContainsScreenPoint( parentRect, worldPos, AscociatedCamera))) {
+        if (screenPoint.z > 0 && (GlobalTracking || RectTransformUtility.RectangleContainsScreenPoint( parentRect, screenPos, AscociatedCamera))) {
         
 
             //Convert to anchor position
-            if( RectTransformUtility.ScreenPointToLocalPointInRectangle( parentRect, worldPos, AscociatedCamera, out canvasPos ) ){
+            if( RectTransformUtility.ScreenPointToLocalPointInRectangle( parentRect, screenPos, AscociatedCamera, out canvasPos ) ){
                 TrackingState = TrackingStates.Found;
                 rectTransform.anchoredPosition = canvasPos;
             }
