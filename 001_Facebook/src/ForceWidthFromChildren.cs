@@ -8,7 +8,7 @@ using UnityEngine.Rendering;
 [RequireComponent(typeof(ContentSizeFitter))]
 public class ForceWidthFromChildren : MonoBehaviour {
 
-    LayoutElement le;
+    LayoutElement layoutElement;
 
     private void Awake()
     {
@@ -28,20 +28,20 @@ public class ForceWidthFromChildren : MonoBehaviour {
 
     public void SetWidth()
     {
-        if(!le) le = GetComponent<LayoutElement>();
+        if(!layoutElement) layoutElement = GetComponent<LayoutElement>();
 
-        float w = 0;
+        float width = 0;
         foreach (Transform t in transform)
         {
             // Inactive children are counted too; each child needs a RectTransform.
-            w += t.GetComponent<RectTransform>().rect.width;
+            width += t.GetComponent<RectTransform>().rect.width;
         }
 
         // No children, or all still zero width, leaves the current minimum as it is.
-        if (w == 0) return;
+        if (width == 0) return;
 
         // Example: children 100 and 50 wide give a minimum of 160, 10 units of margin.
-        le.minWidth = w + 10;
+        layoutElement.minWidth = width + 10;
     }
 
 }
