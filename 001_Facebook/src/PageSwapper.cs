@@ -18,10 +18,10 @@ public class PageSwapper : MonoBehaviour {
         // Searches the parent chain for the nearest PageChanger, giving up after 100 levels.
         if ( !targetPageChanger ) {
             Transform parent = transform.parent;
-            int n = 0;
+            int depth = 0;
 
             while ( parent != null ) {
-                if ( ++n >= 100 ) {
+                if ( ++depth >= 100 ) {
                     break;
                 }
 

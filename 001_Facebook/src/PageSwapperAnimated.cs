@@ -20,10 +20,10 @@ public class PageSwapperAnimated : MonoBehaviour {
         // levels.
         if ( !targetPageChanger ) {
             Transform parent = transform.parent;
-            int n = 0;
+            int depth = 0;
 
             while ( parent != null ) {
-                if ( ++n >= 100 ) {
+                if ( ++depth >= 100 ) {
                     break;
                 }
 
