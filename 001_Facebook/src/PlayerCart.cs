@@ -32,9 +32,9 @@ public class PlayerCart : MonoBehaviour {
         enabled = false;
         GD.SpeedChanged += UpdateSpeed;
         OriginalSpeed = Speed;
-        foreach(Animator speeds in DemonAnimator)
+        foreach(Animator animator in DemonAnimator)
         {
-            speeds.SetFloat("Speed", Speed);
+            animator.SetFloat("Speed", Speed);
         }
     }
 	
@@ -45,18 +45,18 @@ public class PlayerCart : MonoBehaviour {
 	public void OverrideAndSetBoostSpeed(float newTemporarySpeed)
 	{
 		Speed = newTemporarySpeed;
-		foreach(Animator speeds in DemonAnimator)
+		foreach(Animator animator in DemonAnimator)
 		{
-			speeds.SetBool("IsBoosting", true);
+			animator.SetBool("IsBoosting", true);
 		}
 	}
 	
 	public void DisableOverridedBoostSpeed(float originalSpeed)
 	{
 		Speed = originalSpeed;
-		foreach(Animator speeds in DemonAnimator)
+		foreach(Animator animator in DemonAnimator)
 		{
-			speeds.SetBool("IsBoosting", false);
+			animator.SetBool("IsBoosting", false);
 		}
 	}
 
@@ -64,12 +64,12 @@ public class PlayerCart : MonoBehaviour {
     /// The speed is the base plus the difficulty offset, for example 5 + 2 gives 7, and is not
     /// added to the current speed, so it also overrides any active boost.
     /// </summary>
-    void    UpdateSpeed(float f)
+    void    UpdateSpeed(float speedIncrease)
     {
-        Speed = (MinSpeed + f);
-        foreach(Animator anims in DemonAnimator)
+        Speed = MinSpeed + speedIncrease;
+        foreach(Animator animator in DemonAnimator)
         {
-            anims.SetFloat("Speed", Speed);
+            animator.SetFloat("Speed", Speed);
         }
     }
 
