@@ -53,9 +53,8 @@ public class PauseManager : MonoBehaviour {
         };
 
         for(int i = 0; i < pauseButtons.Length; ++i) {
-            int pos = i;
-            pauseButtons[pos].onClick.RemoveAllListeners();
-            pauseButtons[pos].onClick.AddListener(call);
+            pauseButtons[i].onClick.RemoveAllListeners();
+            pauseButtons[i].onClick.AddListener(call);
         }
     }
 
