@@ -41,13 +41,10 @@ public class SoundManager : MonoBehaviour
 
 	public void PausedEventTriggered (bool isPaused)
 	{
-		const bool pauseState = true;
-		bool unpauseState = false;
-
 		// False restarts the player audio. True stops it along with every global sound.
-		if (isPaused == unpauseState) {
+		if (!isPaused) {
 			m_PlayerAudioSource.Play ();
-		} else if (isPaused == pauseState) {
+		} else {
 			m_PlayerAudioSource.Stop ();
 
 			OverrideGlobalSoundManager ();
