@@ -41,7 +41,7 @@ public class PerformanceManagement : MonoBehaviour
     {
         // Cycles Low, Mid, High and back to Low: High (2) plus 1 gives 3, and 3 modulo 3 enum
         // names gives 0. The level is saved but the quality setting is not applied here.
-        Performance = (PerformanceLevel)(Performance + 1);
+        Performance = Performance + 1;
         Performance = (PerformanceLevel)((int)Performance % System.Enum.GetNames(typeof(PerformanceLevel)).Length);
         PlayerPrefs.SetInt("DevicePerformance", (int)Performance);
     }
