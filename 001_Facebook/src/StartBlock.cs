@@ -24,8 +24,8 @@ public class StartBlock : MonoBehaviour {
     /// </summary>
     void Start()
     {
-        GameCamera.inst.transform.position = introMainTransform.transform.position;
-        GameCamera.inst.transform.rotation = introMainTransform.transform.rotation;
+        GameCamera.inst.transform.position = introMainTransform.position;
+        GameCamera.inst.transform.rotation = introMainTransform.rotation;
     }
 
     public void StartGame()
