@@ -22,16 +22,16 @@ public class TrackBlock
     /// </summary>
     public int BlocksFree()
     {
-        int i = 0;
+        int free = 0;
         foreach (bool b in InUse)
         {
             if (!b)
             {
-                ++i;
+                ++free;
             }
         }
 
-        return i;
+        return free;
     }
 
     public Transform[] BlockInstances;
@@ -54,12 +54,12 @@ public class TrackBlock
         int rnd = Random.Range(0, BlockInstances.Length);
         for (int i = 0; i < BlockInstances.Length; i++)
         {
-            int t = (rnd + i) % BlockInstances.Length;
-            if (!InUse[t])
+            int slot = (rnd + i) % BlockInstances.Length;
+            if (!InUse[slot])
             {
-                InUse[t] = true;
-                BlockInstances[t].gameObject.SetActive(true);
-                return BlockInstances[t];
+                InUse[slot] = true;
+                BlockInstances[slot].gameObject.SetActive(true);
+                return BlockInstances[slot];
             }
         }
         
@@ -83,8 +83,8 @@ public class TrackBlock
 
     private void CaculateCombinedAvoid(Transform t)
     {
-         DodgeObject[] Objects= t.GetComponentsInChildren<DodgeObject>();
-         foreach (DodgeObject d in Objects)
+         DodgeObject[] dodgers= t.GetComponentsInChildren<DodgeObject>();
+         foreach (DodgeObject d in dodgers)
          {
              for (int i = 0; i < 9; i++)
              {
@@ -99,17 +99,17 @@ public class TrackBlock
     /// </summary>
     public int AlignedSlots(bool[] avoidGrid)
     {
-        int i = 0;
+        int aligned = 0;
 
         for (int s = 0; s < 9; s++)
         {
             if (avoidGrid[s] && CombinedAvoid[s])
             {
-                i++;
+                aligned++;
             }
         }
 
-        return i;
+        return aligned;
     }
 
     public void GenerateInstances(int count)
@@ -125,24 +125,24 @@ public class TrackBlock
 
         for (int i = 0; i < count; i++)
         {
-			BlockInstances[i] = (Transform)Transform.Instantiate(BlockPrefab, Vector3.zero, Quaternion.identity);
+			BlockInstances[i] = Transform.Instantiate(BlockPrefab, Vector3.zero, Quaternion.identity);
 
-			TrackSection se = BlockInstances[i].GetComponentInChildren<TrackSection>();
+			TrackSection section = BlockInstances[i].GetComponentInChildren<TrackSection>();
 			if (Reversable)
 			{
 				// Odd-indexed copies are reversed along with their dodgers. With a count of 2
 				// there is one forward and one reversed instance.
 				if (i%2 == 1)
 				{
-					se.Reverse = !se.Reverse;
+					section.Reverse = !section.Reverse;
 					//reverse dodgers
-					DodgeObject[] doges = BlockInstances[i].GetComponentsInChildren<DodgeObject>();
-					foreach (DodgeObject d in doges)
+					DodgeObject[] dodgers = BlockInstances[i].GetComponentsInChildren<DodgeObject>();
+					foreach (DodgeObject d in dodgers)
 						d.SetReverse();
 				}
 			}
             // Called after any reversal so the points follow the final direction.
-            se.CalcTrack();
+            section.CalcTrack();
             CaculateCombinedAvoid(BlockInstances[i]);
         }
 
@@ -263,12 +263,12 @@ public class TrackManagement : MonoBehaviour
         }
 
 
-        int c = 0;
+        int pushes = 0;
         while (CurrentTrackTotalLength < AmountOfTrackRenderer)
         {
             // The cap of 100 pushes ends the loop when no block is available, since a null push
             // adds no length.
-            if (++c > 100)
+            if (++pushes > 100)
             {
                 Debug.LogError("Limit Reached");
                 break;
@@ -344,11 +344,11 @@ public class TrackManagement : MonoBehaviour
         }
 
 
-        int g = 0;
+        int pushes = 0;
         CurrentTrackTotalLength = 0;
         while (CurrentTrackTotalLength < AmountOfTrackRenderer)
         {
-            if (++g > 100)
+            if (++pushes > 100)
             {
                 break;
             }
@@ -465,9 +465,9 @@ public class TrackManagement : MonoBehaviour
             {
 
                 // With 8 world types this is Range(1, 4), which gives 1 to 3: Fire, Ice or Space.
-                TrackBlock.WorldType n = (TrackBlock.WorldType)Random.Range(1, counttype - 4);
+                TrackBlock.WorldType candidate = (TrackBlock.WorldType)Random.Range(1, counttype - 4);
 
-                if (GetPartsOfWorldType(n).Count > 0 && n != PreviousWorld)
+                if (GetPartsOfWorldType(candidate).Count > 0 && candidate != PreviousWorld)
                 {
                     if (forceTutorial == false)
                     {
@@ -489,7 +489,7 @@ public class TrackManagement : MonoBehaviour
                         }
                         else
                         {
-                            NextWorld = n;
+                            NextWorld = candidate;
                             
                             if (CurrentWorld == TrackBlock.WorldType.Space)
                             {
@@ -663,8 +663,6 @@ public class TrackManagement : MonoBehaviour
 
         RotationDistances = new float[count];
         trackRotations = new Quaternion[count];
-
-        RotationDistances = new float[count];
 		
 		HighestPCount = count;
 		
@@ -739,9 +737,9 @@ public class TrackManagement : MonoBehaviour
 
     private void LockTransformToFlat(Transform t)
     {
-        Vector3 temp = t.forward;
-        temp = new Vector3(temp.x, 0, temp.z);
-        t.LookAt(t.position + temp);
+        Vector3 forward = t.forward;
+        forward = new Vector3(forward.x, 0, forward.z);
+        t.LookAt(t.position + forward);
     }
 
     private void PopTrackSection()
