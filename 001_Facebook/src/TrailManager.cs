@@ -13,7 +13,7 @@ public class TrailManager : MonoBehaviour {
 			Destroy (m_Trail);
 		}
 
-		m_Trail = Instantiate (trail) as GameObject;
+		m_Trail = Instantiate (trail);
 		m_Trail.transform.parent = leftEngine.transform;
 		// Zeroed local transform places the trail exactly on the left engine.
 		m_Trail.transform.localPosition = Vector3.zero;
