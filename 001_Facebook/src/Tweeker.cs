@@ -4,8 +4,8 @@ public class Tweeker : MonoBehaviour
 {
     void Activate()
     {
-        GameDifficulty a = GetComponent<GameDifficulty>();
-        a.AccessableGameplayMode = true;
+        GameDifficulty difficulty = GetComponent<GameDifficulty>();
+        difficulty.AccessableGameplayMode = true;
     }
 
     void Update()
