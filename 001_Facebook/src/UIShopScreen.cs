@@ -38,7 +38,7 @@ public class UIShopScreen : MonoBehaviour {
 
   void OnEnable()
   {
-		if (uiShopItems != null && uiShopItems != null)
+		if (uiShopItems != null)
 		{
       // Rebuilds the visible page on re-enable so counts changed in play (UseBoost, UseShield) are
       // shown.
@@ -101,7 +101,6 @@ public class UIShopScreen : MonoBehaviour {
 			// selectedItems.
 			selectedItems = newSelectedItems;
       ps.SwapPage();
-      return;
 		}
     else
 		Debug.Log("Already is this, no need to page swap.");
