@@ -49,7 +49,7 @@ public class UIShopItems : MonoBehaviour {
 		    // Stored as 1 or 0; any other stored value reads as not equipped.
 		    shopItem.equipped = PlayerPrefs.GetInt(GetEquippedKey(shopItem.uid), 0) == 1 ? true : false;
 
-		    GameObject newItem = UISpawner.CreateComponent(ShopItemPrefab, ShopItemsContainer.transform, new Vector3(0, 0, 0), UISpawner.PositioningType.Local);
+		    GameObject newItem = UISpawner.CreateComponent(ShopItemPrefab, ShopItemsContainer.transform, Vector3.zero, UISpawner.PositioningType.Local);
 		    UIShopItem uiShopItem = newItem.GetComponent<UIShopItem>();
 		    uiShopItem.SetItem(shopItem);
 		    // The lambda captures this iteration's uiShopItem, so each button acts on its own row.
