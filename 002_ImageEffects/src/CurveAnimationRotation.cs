@@ -15,43 +15,41 @@ public class CurveAnimationRotation : CurveAnimationTransform
 	/// </summary>
 	public override void CreateAnimationCurve()
 	{
-		Keyframe[] keyframes = this.keyframes.GetKeyframes(0);
-		Keyframe[] keyframes2 = this.keyframes.GetKeyframes(1);
-		Keyframe[] keyframes3 = this.keyframes.GetKeyframes(2);
-		Keyframe[] keyframes4 = this.keyframes.GetKeyframes(3);
-		curveAnimations.CreateRotationCurves(keyframes, keyframes2, keyframes3, keyframes4, keyframeSmoothing);
+		Keyframe[] xKeyframes = keyframes.GetKeyframes(0);
+		Keyframe[] yKeyframes = keyframes.GetKeyframes(1);
+		Keyframe[] zKeyframes = keyframes.GetKeyframes(2);
+		Keyframe[] wKeyframes = keyframes.GetKeyframes(3);
+		curveAnimations.CreateRotationCurves(xKeyframes, yKeyframes, zKeyframes, wKeyframes, keyframeSmoothing);
 	}
 
 	protected override void UpdateTransform()
 	{
 		// Finds the last key whose time is below the timer; the search stops at the first key that
 		// is not.
-		int num = 0;
+		int segmentStart = 0;
 		for (int i = 1; i < keyframes.GetTotalKeyframes(); i++)
 		{
 			if (animationTimer > keyframes.GetKeyframeTime(i))
 			{
-				num = i;
+				segmentStart = i;
 				continue;
 			}
-			// Setting i ends the loop the same way the break does.
-			i = keyframes.GetTotalKeyframes();
 			break;
 		}
-		float num2 = animationTimer - keyframes.GetKeyframeTime(num);
-		// Needs num + 1 to exist, so it assumes at least two keyframes, and a zero-length segment
+		float timeIntoSegment = animationTimer - keyframes.GetKeyframeTime(segmentStart);
+		// Needs segmentStart + 1 to exist, so it assumes at least two keyframes, and a zero-length segment
 		// divides by zero.
-		float num3 = keyframes.GetKeyframeTime(num + 1) - keyframes.GetKeyframeTime(num);
-		float num4 = num2 / num3;
-		Quaternion keyframeValue = keyframes.GetKeyframeValue(num);
-		Quaternion keyframeValue2 = keyframes.GetKeyframeValue(num + 1);
+		float segmentLength = keyframes.GetKeyframeTime(segmentStart + 1) - keyframes.GetKeyframeTime(segmentStart);
+		float segmentProgress = timeIntoSegment / segmentLength;
+		Quaternion startRotation = keyframes.GetKeyframeValue(segmentStart);
+		Quaternion endRotation = keyframes.GetKeyframeValue(segmentStart + 1);
 		if (applyToLocal)
 		{
-			base.transform.localRotation = Quaternion.Slerp(keyframeValue, keyframeValue2, num4);
+			base.transform.localRotation = Quaternion.Slerp(startRotation, endRotation, segmentProgress);
 		}
 		else
 		{
-			base.transform.rotation = Quaternion.Slerp(keyframeValue, keyframeValue2, num4);
+			base.transform.rotation = Quaternion.Slerp(startRotation, endRotation, segmentProgress);
 		}
 	}
 
