@@ -11,34 +11,31 @@ public class CurveAnimationPosition : CurveAnimationTransform
 
 	public override void CreateAnimationCurve()
 	{
-		Keyframe[] keyframes = new Keyframe[0];
-		Keyframe[] keyframes2 = new Keyframe[0];
-		Keyframe[] keyframes3 = new Keyframe[0];
-		KeyframeVector3[] array = new KeyframeVector3[this.keyframes.GetTotalKeyframes() + 1];
-		KeyframeVector3[] allKeyframes = this.keyframes.GetAllKeyframes();
+		KeyframeVector3[] extendedKeyframes = new KeyframeVector3[keyframes.GetTotalKeyframes() + 1];
+		KeyframeVector3[] allKeyframes = keyframes.GetAllKeyframes();
 		// For a closed path, where the first and last values match, an extra key is prepended so
 		// the curve tangents at the seam match.
-		if (this.keyframes.GetTotalKeyframes() > 1 && this.keyframes.GetFirstValue() == this.keyframes.GetLastValue())
+		if (keyframes.GetTotalKeyframes() > 1 && keyframes.GetFirstValue() == keyframes.GetLastValue())
 		{
 			for (int i = 0; i < allKeyframes.Length; i++)
 			{
-				array[i + 1] = allKeyframes[i];
+				extendedKeyframes[i + 1] = allKeyframes[i];
 			}
 			// The extra key sits one final interval before zero with the second-to-last value. For
 			// example, with keys at 0, 1 and 3 it is at time -2.
-			float keyframeTime = 0f - this.keyframes.GetKeyframeTimeDifference(this.keyframes.GetTotalKeyframes() - 2, this.keyframes.GetTotalKeyframes() - 1);
-			Vector3 keyframeValue = this.keyframes.GetKeyframeValue(this.keyframes.GetTotalKeyframes() - 2);
-			array[0] = new KeyframeVector3(keyframeValue, keyframeTime);
+			float keyframeTime = 0f - keyframes.GetKeyframeTimeDifference(keyframes.GetTotalKeyframes() - 2, keyframes.GetTotalKeyframes() - 1);
+			Vector3 keyframeValue = keyframes.GetKeyframeValue(keyframes.GetTotalKeyframes() - 2);
+			extendedKeyframes[0] = new KeyframeVector3(keyframeValue, keyframeTime);
 			// Temporarily swaps in the extended set so GetKeyframes reads it.
-			this.keyframes = new KeyframesVector3(array);
+			keyframes = new KeyframesVector3(extendedKeyframes);
 		}
-		keyframes = this.keyframes.GetKeyframes(0);
-		keyframes2 = this.keyframes.GetKeyframes(1);
-		keyframes3 = this.keyframes.GetKeyframes(2);
+		Keyframe[] xKeyframes = keyframes.GetKeyframes(0);
+		Keyframe[] yKeyframes = keyframes.GetKeyframes(1);
+		Keyframe[] zKeyframes = keyframes.GetKeyframes(2);
 		// Restores the original keyframes so the prepended key never persists or reaches the
 		// inspector.
-		this.keyframes = new KeyframesVector3(allKeyframes);
-		curveAnimations.CreatePositionCurves(keyframes, keyframes2, keyframes3, keyframeSmoothing);
+		keyframes = new KeyframesVector3(allKeyframes);
+		curveAnimations.CreatePositionCurves(xKeyframes, yKeyframes, zKeyframes, keyframeSmoothing);
 	}
 
 	protected override void UpdateTransform()
