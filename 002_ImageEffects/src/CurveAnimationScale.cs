@@ -18,13 +18,10 @@ public class CurveAnimationScale : CurveAnimationTransform
 
 	public override void CreateAnimationCurve()
 	{
-		Keyframe[] keyframes = new Keyframe[0];
-		Keyframe[] keyframes2 = new Keyframe[0];
-		Keyframe[] keyframes3 = new Keyframe[0];
-		keyframes = this.keyframes.GetKeyframes(0);
-		keyframes2 = this.keyframes.GetKeyframes(1);
-		keyframes3 = this.keyframes.GetKeyframes(2);
-		curveAnimations.CreateScaleCurves(keyframes, keyframes2, keyframes3, keyframeSmoothing);
+		Keyframe[] xKeyframes = keyframes.GetKeyframes(0);
+		Keyframe[] yKeyframes = keyframes.GetKeyframes(1);
+		Keyframe[] zKeyframes = keyframes.GetKeyframes(2);
+		curveAnimations.CreateScaleCurves(xKeyframes, yKeyframes, zKeyframes, keyframeSmoothing);
 	}
 
 	protected override void UpdateTransform()
