@@ -31,10 +31,9 @@ public class ExampleLinkedMenu : LinkedMenu
 
 	protected override void DisplayMenu()
 	{
-		CurveAnimationTransform[] array = introAnimations;
-		foreach (CurveAnimationTransform obj in array)
+		foreach (CurveAnimationTransform introAnimation in introAnimations)
 		{
-			obj.AnimateTransform(CurveDirection.backward);
+			introAnimation.AnimateTransform(CurveDirection.backward);
 		}
 		if (scroller != null)
 		{
@@ -47,10 +46,9 @@ public class ExampleLinkedMenu : LinkedMenu
 	/// </summary>
 	public void InstantDisplay()
 	{
-		CurveAnimationTransform[] array = introAnimations;
-		foreach (CurveAnimationTransform curveAnimationTransform in array)
+		foreach (CurveAnimationTransform introAnimation in introAnimations)
 		{
-			curveAnimationTransform.SnapToStart();
+			introAnimation.SnapToStart();
 		}
 		if (scroller != null)
 		{
@@ -60,10 +58,9 @@ public class ExampleLinkedMenu : LinkedMenu
 
 	protected override void HideMenu()
 	{
-		CurveAnimationTransform[] array = introAnimations;
-		foreach (CurveAnimationTransform obj in array)
+		foreach (CurveAnimationTransform introAnimation in introAnimations)
 		{
-			obj.AnimateTransform(CurveDirection.forward);
+			introAnimation.AnimateTransform(CurveDirection.forward);
 		}
 		if (scroller != null)
 		{
@@ -76,10 +73,9 @@ public class ExampleLinkedMenu : LinkedMenu
 	/// </summary>
 	public void InstantHide()
 	{
-		CurveAnimationTransform[] array = introAnimations;
-		foreach (CurveAnimationTransform curveAnimationTransform in array)
+		foreach (CurveAnimationTransform introAnimation in introAnimations)
 		{
-			curveAnimationTransform.SnapToEnd();
+			introAnimation.SnapToEnd();
 		}
 		if (scroller != null)
 		{
