@@ -22,15 +22,15 @@ public class KeyframesWithComponents
 	public virtual void SetKeyframe(int keyframeIndex, Quaternion inValue, float inTime)
 	{
 		//egregious hack, but valid
-		((object)keyframes as KeyframeQuaternion[])[keyframeIndex] = new KeyframeQuaternion();
-		((object)keyframes as KeyframeQuaternion[])[keyframeIndex].Set(inValue,inTime);
+		(keyframes as KeyframeQuaternion[])[keyframeIndex] = new KeyframeQuaternion();
+		(keyframes as KeyframeQuaternion[])[keyframeIndex].Set(inValue,inTime);
 	}
 
 	public virtual void SetKeyframe(int keyframeIndex, Vector3 inValue, float inTime)
 	{
 		//ugly!
-		((object)keyframes as KeyframeVector3[])[keyframeIndex] = new KeyframeVector3();
-		((object)keyframes as KeyframeVector3[])[keyframeIndex].Set(inValue,inTime);
+		(keyframes as KeyframeVector3[])[keyframeIndex] = new KeyframeVector3();
+		(keyframes as KeyframeVector3[])[keyframeIndex].Set(inValue,inTime);
 	}
 	
 	
