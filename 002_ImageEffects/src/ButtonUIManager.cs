@@ -105,22 +105,20 @@ public class ButtonUIManager : MonoBehaviour
 				//initial button hit
 				if(!buttonHit)
 				{
-					// This local shadows the buttonHit field; the field is reached through
-					// this.buttonHit.
-					ButtonUI buttonHit = hit.collider.gameObject.GetComponent<ButtonUI>();
+					ButtonUI pressedButton = hit.collider.gameObject.GetComponent<ButtonUI>();
 
-					if(buttonHit)
+					if(pressedButton)
 					{
-						if(buttonHit.buttonPressType == ButtonPressType.onPress)
+						if(pressedButton.buttonPressType == ButtonPressType.onPress)
 						{
 							// Clears any earlier tracking before an onPress button fires straight
 							// away.
 							DropAllButtonLinks();
 						}
 
-						this.buttonHit = true;
+						buttonHit = true;
 						overHitButton = true;
-						currentButton = buttonHit;
+						currentButton = pressedButton;
 						buttonInstanceID = hit.collider.gameObject.GetInstanceID();
 						currentButton.ButtonPressed();		
 						currentCamInUse = i;
