@@ -155,9 +155,9 @@ public abstract class CurveAnimationTransform : MonoBehaviour
 
 	public float GetAnimationPercentage()
 	{
-		Vector2 vector = new Vector2(0f, GetAnimationLength());
+		Vector2 timeRange = new Vector2(0f, GetAnimationLength());
 		// Divides by zero when the animation length is 0.
-		return (animationTimer - vector.x) / (vector.y - vector.x);
+		return (animationTimer - timeRange.x) / (timeRange.y - timeRange.x);
 	}
 
 	public CurveDirection GetCurveDirection()
