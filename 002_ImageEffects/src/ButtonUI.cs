@@ -234,17 +234,17 @@ public class ButtonUI : MonoBehaviour
     /// <summary>
     /// Enable or disable the collider component on this button.
     /// </summary>
-    /// <param name="b">If set to <c>true</c> b.</param>
-    public void EnableButton(bool b)
+    /// <param name="enable">If set to <c>true</c> enable.</param>
+    public void EnableButton(bool enable)
     {
         if(GetComponent<Collider>() != null)
         {
-            GetComponent<Collider>().enabled = b;
+            GetComponent<Collider>().enabled = enable;
         }
 
         // The disabled flag is set even without a collider, so presses routed here are still
         // blocked.
-        isDisabled = !b;
+        isDisabled = !enable;
     }
 
     /// <summary>
