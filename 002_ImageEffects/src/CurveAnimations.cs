@@ -64,9 +64,7 @@ public class CurveAnimations : MonoBehaviour
 	{
 		// Each axis comes from its own curve, so all three position curves must be assigned before
 		// this is called or it throws on the null one.
-		Vector3 position = new Vector3(positionCurveX.Evaluate(time), positionCurveY.Evaluate(time), positionCurveZ.Evaluate(time));
-		
-		return position;
+		return new Vector3(positionCurveX.Evaluate(time), positionCurveY.Evaluate(time), positionCurveZ.Evaluate(time));
 	}
 	
 	
@@ -75,36 +73,28 @@ public class CurveAnimations : MonoBehaviour
 	{
 		// The four curves are read separately and the result is not normalized, so values between
 		// keyframes may not form a unit quaternion.
-		Quaternion rotation = new Quaternion(rotationCurveX.Evaluate(time),rotationCurveY.Evaluate(time),rotationCurveZ.Evaluate(time),rotationCurveW.Evaluate(time));
-		
-		return rotation;
+		return new Quaternion(rotationCurveX.Evaluate(time),rotationCurveY.Evaluate(time),rotationCurveZ.Evaluate(time),rotationCurveW.Evaluate(time));
 	}
 
 		
 	//definition for how to get the scale of the object using the animation curves at a certain time
 	public Vector3 GetScale(float time)
 	{
-		Vector3 scale = new Vector3(scaleCurveX.Evaluate(time), scaleCurveY.Evaluate(time), scaleCurveZ.Evaluate(time));
-		
-		return scale;
+		return new Vector3(scaleCurveX.Evaluate(time), scaleCurveY.Evaluate(time), scaleCurveZ.Evaluate(time));
 	}
 	
 	
 	//definition for how to get the velocity of the object using the animation curves at a certain time
 	public Vector3 GetVelocity(float time)
 	{
-		Vector3 velocity = new Vector3(velocityCurveX.Evaluate(time), velocityCurveY.Evaluate(time), velocityCurveZ.Evaluate(time));
-		
-		return velocity;
+		return new Vector3(velocityCurveX.Evaluate(time), velocityCurveY.Evaluate(time), velocityCurveZ.Evaluate(time));
 	}
 	
 	
 	//definition for how to get the angular velocity of the object using the animation curves at a certain time
 	public Vector3 GetAngularVelocity(float time)
 	{
-		Vector3 angularVelocity = new Vector3(angularVelocityCurveX.Evaluate(time), angularVelocityCurveY.Evaluate(time), angularVelocityCurveZ.Evaluate(time));
-		
-		return angularVelocity;
+		return new Vector3(angularVelocityCurveX.Evaluate(time), angularVelocityCurveY.Evaluate(time), angularVelocityCurveZ.Evaluate(time));
 	}
 	
 	
@@ -196,9 +186,7 @@ public class CurveAnimations : MonoBehaviour
 	{
 		// Throws if this slot was never filled after SetTotalFloatVariables, since the entry is
 		// still null.
-		float floatValue = floatVariables[curveID].Evaluate(time);
-		
-		return floatValue;
+		return floatVariables[curveID].Evaluate(time);
 	}
 
 	//smooths a curve based on smoothWeight from the AnimationSmoother class	
