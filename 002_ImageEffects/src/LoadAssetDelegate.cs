@@ -5,7 +5,7 @@ using System;
 /// Lets asset loading be supplied by the caller as a path and type.
 /// </summary>
 public delegate UnityEngine.Object LoadAssetDelegate(string path, Type type);
-public delegate string PathFromGUIDDelegate(string path);
+public delegate string PathFromGUIDDelegate(string guid);
 
 /// <summary>
 /// Tells which typed accessor to use for a saved preference.
