@@ -40,78 +40,77 @@ public class WaypointsSetCurveAnimation : MonoBehaviour
 	/// </summary>
 	public float GetAverageWaypointDistance()
 	{
-		float num = 0f;
+		float totalDistance = 0f;
 		for (int i = 1; i < waypoints.Length; i++)
 		{
 			if (waypoints[i] != null && waypoints[i - 1] != null)
 			{
-				num += (waypoints[i].position - waypoints[i - 1].position).magnitude;
+				totalDistance += (waypoints[i].position - waypoints[i - 1].position).magnitude;
 			}
 		}
-		return num / (float)(waypoints.Length - 1);
+		return totalDistance / (waypoints.Length - 1);
 	}
 
 	public void CreateAnimationCurves()
 	{
 		if (curveAnimationObject != null)
 		{
-			CurveAnimationPosition component = curveAnimationObject.GetComponent<CurveAnimationPosition>();
-			CurveAnimationRotation component2 = curveAnimationObject.GetComponent<CurveAnimationRotation>();
-			CurveAnimationScale component3 = curveAnimationObject.GetComponent<CurveAnimationScale>();
+			CurveAnimationPosition curveAnimationPosition = curveAnimationObject.GetComponent<CurveAnimationPosition>();
+			CurveAnimationRotation curveAnimationRotation = curveAnimationObject.GetComponent<CurveAnimationRotation>();
 			// Cumulative times per waypoint so the rotation keys reuse the position timing.
-			float[] array = new float[waypoints.Length];
-			if (component != null)
+			float[] waypointTimes = new float[waypoints.Length];
+			if (curveAnimationPosition != null)
 			{
-				component.keyframes = new KeyframesVector3(waypoints.Length);
+				curveAnimationPosition.keyframes = new KeyframesVector3(waypoints.Length);
 				float averageWaypointDistance = GetAverageWaypointDistance();
-				float num = 0f;
+				float elapsedTime = 0f;
 				for (int i = 0; i < waypoints.Length; i++)
 				{
 					// A missing waypoint leaves its keyframe at the default, and its time stays 0.
-					if (!(waypoints[i] != null))
+					if (waypoints[i] == null)
 					{
 						continue;
 					}
 					if (i == 0)
 					{
-						component.keyframes.SetKeyframe(i, waypoints[i].position, 0f);
-						array[0] = 0f;
+						curveAnimationPosition.keyframes.SetKeyframe(i, waypoints[i].position, 0f);
+						waypointTimes[0] = 0f;
 						continue;
 					}
 					// The segment time scales with length relative to the average. For example,
 					// with a 3-unit segment, an average of 2 and 1 second between waypoints, the
 					// segment takes 1.5 seconds.
-					float num2 = (waypoints[i].position - waypoints[i - 1].position).magnitude / averageWaypointDistance;
-					num2 *= averageTimeBetweenWaypoints;
-					num += num2;
-					component.keyframes.SetKeyframe(i, waypoints[i].position, num);
-					array[i] = num;
+					float segmentTime = (waypoints[i].position - waypoints[i - 1].position).magnitude / averageWaypointDistance;
+					segmentTime *= averageTimeBetweenWaypoints;
+					elapsedTime += segmentTime;
+					curveAnimationPosition.keyframes.SetKeyframe(i, waypoints[i].position, elapsedTime);
+					waypointTimes[i] = elapsedTime;
 				}
-				component.CreateAnimationCurve();
-				component.SnapToStart();
+				curveAnimationPosition.CreateAnimationCurve();
+				curveAnimationPosition.SnapToStart();
 			}
-			if (component2 != null)
+			if (curveAnimationRotation != null)
 			{
-				component2.keyframes = new KeyframesQuaternion(waypoints.Length);
+				curveAnimationRotation.keyframes = new KeyframesQuaternion(waypoints.Length);
 				for (int j = 0; j < waypoints.Length; j++)
 				{
-					if (!(waypoints[j] != null))
+					if (waypoints[j] == null)
 					{
 						continue;
 					}
 					if (j == 0)
 					{
-						component2.keyframes.SetKeyframe(j, waypoints[j].rotation, 0f);
+						curveAnimationRotation.keyframes.SetKeyframe(j, waypoints[j].rotation, 0f);
 					}
 					else
 					{
-						// Rotation times are array values that are set only when a position
+						// Rotation times come from waypointTimes, which is filled only when a position
 						// component exists; otherwise every key is at time 0.
-						component2.keyframes.SetKeyframe(j, waypoints[j].rotation, array[j]);
+						curveAnimationRotation.keyframes.SetKeyframe(j, waypoints[j].rotation, waypointTimes[j]);
 					}
 				}
-				component2.CreateAnimationCurve();
-				component2.SnapRotationToKeyframe(0);
+				curveAnimationRotation.CreateAnimationCurve();
+				curveAnimationRotation.SnapRotationToKeyframe(0);
 			}
 		}
 		// Runs even when there is no object, so the change check stops firing.
@@ -126,14 +125,14 @@ public class WaypointsSetCurveAnimation : MonoBehaviour
 		for (int i = 0; i < lastTotalWaypoints; i++)
 		{
 			// Unity's bool conversion also treats destroyed objects as missing.
-			if ((bool)waypoints[i])
+			if (waypoints[i])
 			{
 				lastCalculatedWaypointPositions[i] = waypoints[i].position;
 				lastCalculatedWaypointRotations[i] = waypoints[i].rotation;
 			}
 			else
 			{
-				lastCalculatedWaypointPositions[i] = new Vector3(0f, 0f, 0f);
+				lastCalculatedWaypointPositions[i] = Vector3.zero;
 				lastCalculatedWaypointRotations[i] = Quaternion.identity;
 			}
 		}
