@@ -51,7 +51,7 @@ public class Scroller : MonoBehaviour {
 		// If no anchor is attached, create one.
 		if (anchor == null) {																				// Determine if there an anchor reference.  If not, create one.
 			GameObject anchorObject = new GameObject();																// Create an empty game object to act as an anchor. 
-			GameObject thisAnchorObject = Instantiate(anchorObject, transform.position, transform.rotation) as GameObject;
+			GameObject thisAnchorObject = Instantiate(anchorObject, transform.position, transform.rotation);
 			Destroy(anchorObject);
 			anchor = thisAnchorObject.transform;
 			anchor.transform.parent = transform;
@@ -151,16 +151,16 @@ public class Scroller : MonoBehaviour {
 
 		// Apply after touch acceleration when user has lifted finger
 		if (scrollState == ScrollerState.afterTouch || scrollState == ScrollerState.afterTouchThenEnd) {									// After the user lifted finger, we apply the recorded acceleration to the movement.
-			Vector2 targetPos;
+			Vector2 frameStep;
 			if (isTimescaleIndependent == true) {																		// Use the unscaled timer.
 				// Momentum is a velocity in units per second, so one frame's step is velocity
 				// times frame time.
-				targetPos = afterTouchAcceleration * TimescaleIndependent.inst.deltaTime;
+				frameStep = afterTouchAcceleration * TimescaleIndependent.inst.deltaTime;
 			} else {
-				targetPos = afterTouchAcceleration * Time.deltaTime;
+				frameStep = afterTouchAcceleration * Time.deltaTime;
 			}
-			anchor.localPosition = new Vector3(anchor.localPosition.x + targetPos.x, 
-			                                         anchor.localPosition.y + targetPos.y, anchor.localPosition.z); 
+			anchor.localPosition = new Vector3(anchor.localPosition.x + frameStep.x, 
+			                                         anchor.localPosition.y + frameStep.y, anchor.localPosition.z); 
 
 			// Apply decceleration damping.
 			afterTouchAcceleration = Vector2.Lerp(afterTouchAcceleration, Vector2.zero, afterTouchLerpTimer);
